@@ -2,7 +2,7 @@ using System;
 using MediaPortal.GUI.Library;
 using MediaPortal.Player;
 using MediaPortal.Dialogs;
-using MediaPortal.Utils;
+using Action = MediaPortal.GUI.Library.Action;
 
 namespace SMC
 {

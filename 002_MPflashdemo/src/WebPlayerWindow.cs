@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using MediaPortal;
-using MediaPortal.Services;
 using MediaPortal.GUI;
 using MediaPortal.GUI.Library;
 using System.Drawing;
