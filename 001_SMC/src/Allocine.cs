@@ -228,10 +228,10 @@ namespace SMC
             XmlNodeList XMLLST_xmlLst2;
             MediaPortal.Dialogs.GUIDialogMenu MENU_Menu;
             MediaPortal.Dialogs.GUIDialogOK ERREUR;
-            // Keeps the text after the last backslash and drops everything from the last dot.
-            // "D:\Films\Name.2010.avi" gives "Name.2010". A path without a backslash is used
+            // Keeps the text after the last path separator and drops everything from the last dot.
+            // "D:\Films\Name.2010.avi" gives "Name.2010". A path without a separator is used
             // whole, since -1 + 1 = 0.
-            STR_Nom = STR_PARAM1.Substring(STR_PARAM1.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+            STR_Nom = STR_PARAM1.Substring(STR_PARAM1.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             if (STR_Nom.IndexOf(".", StringComparison.Ordinal) >= 0)
             {
@@ -398,7 +398,7 @@ namespace SMC
             XmlDocument XMLDOC_doc1 = new XmlDocument();
             MediaPortal.Dialogs.GUIDialogMenu MENU_Menu;
             MediaPortal.Dialogs.GUIDialogOK ERREUR;
-            STR_Nom = STR_PARAM1.Substring(STR_PARAM1.LastIndexOf("\\", StringComparison.Ordinal) + 1);
+            STR_Nom = STR_PARAM1.Substring(STR_PARAM1.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
             if (STR_Nom.IndexOf(".", StringComparison.Ordinal) >= 0)
             {

@@ -134,7 +134,7 @@ namespace SMC
                 else
                 {
                     // --- sinon, rechargement du répertoire parent
-                    _Parent.SMC_Explorer.ACTION_SelectionnerRepertoire(Strings.Left(_Parent.SMC_Explorer.STR_Repertoire_Courant, Strings.InStrRev(_Parent.SMC_Explorer.STR_Repertoire_Courant, "\\", -1, CompareMethod.Binary) - 1));
+                    _Parent.SMC_Explorer.ACTION_SelectionnerRepertoire(Strings.Left(_Parent.SMC_Explorer.STR_Repertoire_Courant, Strings.InStrRev(_Parent.SMC_Explorer.STR_Repertoire_Courant, System.IO.Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary) - 1));
                 }
 			}
 			

@@ -322,7 +322,7 @@ namespace SMC
             }
             else
             {
-                _Parent.SKINLBL_Titre.Label = Strings.Mid(STR_Repertoire_Courant, checked(Strings.InStrRev(STR_Repertoire_Courant, "\\", -1, CompareMethod.Binary) + 1));
+                _Parent.SKINLBL_Titre.Label = Strings.Mid(STR_Repertoire_Courant, checked(Strings.InStrRev(STR_Repertoire_Courant, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary) + 1));
             }
 
             // Synopsis

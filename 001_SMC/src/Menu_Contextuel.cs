@@ -311,19 +311,19 @@ namespace SMC
             {
 
                 // Types below 3 are moved as folders. The new path keeps everything up to and
-                // including the last backslash and adds the new name. For C:\Films\Old it gives
+                // including the last path separator and adds the new name. For C:\Films\Old it gives
                 // C:\Films\New.
                 if (Operators.ConditionalCompareObjectLess(_Parent.SMC_Explorer.Selection_Type(), 3, false))
                 {
                     Directory.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()),
-                   Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text);
+                   Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text);
                 }
                 else
                 {
                     // Files keep their extension: C:\Films\Old.avi renamed to New gives
                     // C:\Films\New.avi.
                     File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()),
-                    Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention()));
+                    Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention()));
                 }
 
                 // Side files follow the new full name plus their suffix, for example
@@ -331,12 +331,12 @@ namespace SMC
                 if (File.Exists(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".smc")))
                 {
                     File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".smc"),
-                  Conversions.ToString(Operators.ConcatenateObject(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention(), ".smc")));
+                  Conversions.ToString(Operators.ConcatenateObject(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention(), ".smc")));
                 }
                 if (File.Exists(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".j.smc")))
                 {
                     File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".j.smc"),
-                    Conversions.ToString(Operators.ConcatenateObject(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention(), ".j.smc")));
+                    Conversions.ToString(Operators.ConcatenateObject(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention(), ".j.smc")));
                 }
 
                 // Any saved cover entry that held the old path is updated, so it still matches the
@@ -347,13 +347,13 @@ namespace SMC
                 {
                     if (StringType.StrCmp(_Parent.SMC_Explorer.STR_Jaquettes_permantentes[BCL_i], _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin, false) == 0)
                     {
-                        _Parent.SMC_Explorer.STR_Jaquettes_permantentes[BCL_i] = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
+                        _Parent.SMC_Explorer.STR_Jaquettes_permantentes[BCL_i] = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
                     }
                 }
                 // The list entry is updated last because the path building above still reads
                 // Selection_Chemin, which must give the old path until this point.
                 _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom = Conversions.ToString(GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
-                _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), @"\", -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
+                _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
 
                 _Parent.SMC_Explorer.EXPLORER_Rafraichir();
             }
@@ -400,9 +400,9 @@ namespace SMC
                 string STR_Repertoire;
 
 
-                // The parent folder is the current path cut at its last backslash. For
+                // The parent folder is the current path cut at its last path separator. For
                 // C:\Films\Action that is C:\Films.
-                STR_Repertoire = Strings.Left(_Parent.SMC_Explorer.STR_Repertoire_Courant, checked(Strings.InStrRev(_Parent.SMC_Explorer.STR_Repertoire_Courant, @"\", -1, Constants.vbBinaryCompare) - 1));
+                STR_Repertoire = Strings.Left(_Parent.SMC_Explorer.STR_Repertoire_Courant, checked(Strings.InStrRev(_Parent.SMC_Explorer.STR_Repertoire_Courant, Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare) - 1));
 
                 // A bare drive such as "C:" gets its backslash back, since "C:" alone points to
                 // the current folder on that drive, not its root.
