@@ -44,10 +44,10 @@ namespace SMC
             wreq.ContentType = "application/x-www-form-urlencoded";
             wreq.Method = "POST";
             wreq.ContentLength = 0;
-            // When the parent's Proxy flag is set, the request goes through the fixed proxy.
+            // When the parent's Proxy flag is set, the request goes through the configured proxy.
             if (_Parent.Proxy == true)
             {
-                wreq.Proxy = new System.Net.WebProxy("http://" + "203.0.113.10:80" + "/");
+                wreq.Proxy = new System.Net.WebProxy("http://" + _Parent.SMC_Configuration.Proxy + "/");
             }
             wresp = wreq.GetResponse();
             sr = new StreamReader(wresp.GetResponseStream());
@@ -85,7 +85,7 @@ namespace SMC
             f.ShowProgressBar(true);
             if (_Parent.Proxy == true)
             {
-                WEBCLIENT_Client.Proxy = new System.Net.WebProxy("http://" + "203.0.113.10:80" + "/");
+                WEBCLIENT_Client.Proxy = new System.Net.WebProxy("http://" + _Parent.SMC_Configuration.Proxy + "/");
             }
             HTTP_Req = (HttpWebRequest)System.Net.WebRequest.Create(STR_PARAM1);
             // This request is made only to read Content-Length. Its response is closed at once,

@@ -29,6 +29,13 @@ namespace SMC
 
 			Iso_Extentions = REG.GetValue("daemon", "extensions");
 
+			// host:port of the proxy the film and series searches go through.
+			Proxy = REG.GetValue("smc", "proxy");
+			if (string.IsNullOrEmpty(Proxy))
+			{
+				Proxy = "203.0.113.10:80";
+			}
+
 		}
 
 		public struct STRUC_Videoparam
@@ -40,6 +47,7 @@ namespace SMC
 		public STRUC_Videoparam[] Video;
 		public string Video_Extentions;
 		public string Iso_Extentions;
+		public string Proxy;
 
 	}
 }
