@@ -101,8 +101,8 @@ namespace SMC
                 }
             }
 
-            // CONTEXT MENU SERIE
-            if (Operators.ConditionalCompareObjectEqual(_Parent.SMC_Explorer.Selection_Type(), 1, false))
+            // CONTEXT MENU SERIE, only when no video menu ran: its action may have changed the list
+            else if (Operators.ConditionalCompareObjectEqual(_Parent.SMC_Explorer.Selection_Type(), 1, false))
             {
                 // The cover entry is only added when a .j.smc file exists, so the labels after it
                 // move up by one when it is missing. This flag is used to map indexes 1 and 2 back
