@@ -35,6 +35,7 @@ namespace Host
             if (args.Length > 0)
                 MPSettings.ConfigFile = Path.GetFullPath(args[0]);
             var form = new MainForm();
+            form.Show();
             HomeWindow home = Start(form);
             var frame = new Timer { Interval = 100 };
             frame.Tick += (sender, e) =>
@@ -94,12 +95,24 @@ namespace Host
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
             {
-                if (keyData == Keys.F2 && GUIWindowManager.GetWindow(GUIWindowManager.ActiveWindow) is HomeWindow home)
+                return Handle(keyData) || base.ProcessCmdKey(ref msg, keyData);
+            }
+
+            /// <summary>Keys that come while a dialog waits, which skip ProcessCmdKey.</summary>
+            protected override void OnKeyDown(KeyEventArgs e)
+            {
+                e.Handled = Handle(e.KeyData);
+                base.OnKeyDown(e);
+            }
+
+            private bool Handle(Keys key)
+            {
+                if (key == Keys.F2 && GUIWindowManager.GetWindow(GUIWindowManager.ActiveWindow) is HomeWindow home)
                     home.ShowSetup();
-                else if (KeyActions.TryGetValue(keyData, out Action.ActionType action))
+                else if (KeyActions.TryGetValue(key, out Action.ActionType action))
                     GUIWindowManager.OnAction(new Action(action));
                 else
-                    return base.ProcessCmdKey(ref msg, keyData);
+                    return false;
                 Invalidate();
                 return true;
             }
