@@ -1,7 +1,10 @@
 // Stand-in for a web browser engine, a renderer that is not rebuilt: Mono's WebBrowser control has
 // no engine on Linux, and takes this one when MONO_BROWSER_ENGINE=webkit. It fetches and draws
-// nothing: a navigation starts, commits and finishes at once, and the document knows its address.
+// nothing but the address: a navigation starts, commits and finishes at once, and the document
+// knows its address.
 using System;
+using System.Drawing;
+using System.Windows.Forms;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Mono.WebBrowser;
@@ -41,8 +44,16 @@ namespace Mono.WebKit
         public event ContextMenuEventHandler ContextMenuShown;
         public event NavigationRequestedEventHandler NavigationRequested;
 
+        /// <summary>Takes the control's window, where the address of the page is written.</summary>
         public bool Load(IntPtr handle, int width, int height)
         {
+            Control control = Control.FromHandle(handle);
+            if (control != null)
+                control.Paint += (sender, e) =>
+                {
+                    e.Graphics.Clear(Color.White);
+                    e.Graphics.DrawString(_url ?? "", control.Font, Brushes.Black, 10, 10);
+                };
             Initialized = true;
             return true;
         }
