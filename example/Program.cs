@@ -95,17 +95,17 @@ namespace Host
 
             protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
             {
-                return Handle(keyData) || base.ProcessCmdKey(ref msg, keyData);
+                return HandleKey(keyData) || base.ProcessCmdKey(ref msg, keyData);
             }
 
             /// <summary>Keys that come while a dialog waits, which skip ProcessCmdKey.</summary>
             protected override void OnKeyDown(KeyEventArgs e)
             {
-                e.Handled = Handle(e.KeyData);
+                e.Handled = HandleKey(e.KeyData);
                 base.OnKeyDown(e);
             }
 
-            private bool Handle(Keys key)
+            private bool HandleKey(Keys key)
             {
                 if (key == Keys.F2 && GUIWindowManager.GetWindow(GUIWindowManager.ActiveWindow) is HomeWindow home)
                     home.ShowSetup();
