@@ -79,9 +79,9 @@ namespace Tests
         }
 
         [Fact]
-        public void NoMatchIsToldAndACancelledChoiceWritesNothing()
+        public void NoMatchIsToldACancelledChoiceWritesNothingAndLaterRequestsStillGetAnswers()
         {
-            Write(@"Films/Brazil.avi");
+            string video = Write(@"Films/Brazil.avi");
             Write(@"Films/Inconnu.avi");
             OpenFilms();
 
@@ -91,6 +91,10 @@ namespace Tests
             Assert.Equal("Recherche:\nAucun résultat trouvé", Shown[1]);
             Assert.Equal("Brazil\n> Brazil (1985)", Shown[3]);
             Assert.Equal(new[] { "Brazil.avi", "Inconnu.avi" }, Directory.GetFiles(Share("Films")).Select(Path.GetFileName).OrderBy(file => file));
+
+            Search("Brazil", () => Give(0));
+            Assert.True(File.Exists(video + ".j.smc"));
+            Assert.StartsWith("Un petit fonctionnaire", Record(video).Element("SYNOPSIS").Value);
         }
     }
 }

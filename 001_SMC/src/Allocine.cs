@@ -51,7 +51,10 @@ namespace SMC
             }
             wresp = wreq.GetResponse();
             sr = new StreamReader(wresp.GetResponseStream());
-            return sr.ReadToEnd().Trim();
+            string STR_Reponse = sr.ReadToEnd().Trim();
+            // Closing the response frees its connection for the next request to the same server.
+            wresp.Close();
+            return STR_Reponse;
         }
 
         /// <summary>
