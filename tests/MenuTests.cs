@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -49,6 +50,29 @@ namespace Tests
             Menu(2, true);
             Assert.Equal(new[] { "Brazil.avi" }, Directory.GetFiles(Share("Films")).Select(Path.GetFileName));
             Assert.Equal(new[] { "Brazil" }, Rows());
+        }
+
+        [Fact]
+        public void ADeleteInAScrolledListLeavesTheEntryBeforeItUnderTheCursor()
+        {
+            List<string> clips = Enumerable.Range(1, 20).Select(clip => $"Clip{clip:00}").ToList();
+            clips.ForEach(clip => Write($"Films/{clip}.avi"));
+            StartSmc("Films");
+            Open("Films");
+
+            Press(Action.ActionType.ACTION_MOVE_DOWN, 16);
+            Press(Action.ActionType.ACTION_MOVE_UP, 14);
+            Menu(2, true);
+            clips.RemoveAt(2);
+            Assert.Equal(clips.Skip(1).Take(15), Rows());
+            Assert.Equal(0, CursorRow);
+
+            Press(Action.ActionType.ACTION_MOVE_DOWN, 20);
+            Menu(2, true);
+            clips.RemoveAt(18);
+            Assert.Equal(clips.Skip(3), Rows());
+            Assert.Equal(14, CursorRow);
+            Assert.Equal(clips, Directory.GetFiles(Share("Films")).Select(Path.GetFileNameWithoutExtension).OrderBy(clip => clip));
         }
 
         [Fact]

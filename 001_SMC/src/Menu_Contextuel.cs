@@ -228,11 +228,15 @@ namespace SMC
 
                 // The selection moves back one so it stays on an existing element once the list is
                 // one shorter. At position 0 it stays at 0, which is then the element that
-                // followed the deleted one.
+                // followed the deleted one. The cursor moves up one row only when the window is not
+                // scrolled; otherwise the window moves back one, so it never reaches past the end.
                 if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue > 0)
                 {
+                    if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue == _Parent.SMC_Explorer.INT_Fichier_PositionRelative)
+                    {
+                        _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
+                    }
                     _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue = checked(_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue - 1);
-                    _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
                 }
 
                 _Parent.SMC_Explorer.EXPLORER_Rafraichir();
@@ -287,8 +291,11 @@ namespace SMC
 
                     if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue > 0)
                     {
+                        if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue == _Parent.SMC_Explorer.INT_Fichier_PositionRelative)
+                        {
+                            _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
+                        }
                         _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue = checked(_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue - 1);
-                        _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
                     }
 
                     _Parent.SMC_Explorer.EXPLORER_Rafraichir();
@@ -485,8 +492,11 @@ namespace SMC
 
                 if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue > 0)
                 {
+                    if (_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue == _Parent.SMC_Explorer.INT_Fichier_PositionRelative)
+                    {
+                        _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
+                    }
                     _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue = checked(_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue - 1);
-                    _Parent.SMC_Explorer.INT_Fichier_PositionRelative = checked(_Parent.SMC_Explorer.INT_Fichier_PositionRelative - 1);
                 }
 
                 _Parent.SMC_Explorer.EXPLORER_Rafraichir();
