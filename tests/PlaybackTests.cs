@@ -61,7 +61,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ADvdFolderResumesThroughItsResumeStateAndAnImageIsMountedFirst()
+        public void ADvdFolderResumesThroughItsResumeStateAndAnImagePlaysFromTheDriveItIsMountedOn()
         {
             Write(@"Films/Alien/VIDEO_TS/VIDEO_TS.IFO", "length=3600\n");
             string image = Write(@"Films/Brazil.iso", "length=200\n");
@@ -77,12 +77,13 @@ namespace Tests
             Choose("DE 00:10:00 SUR 01:00:00");
             Press(Action.ActionType.ACTION_SELECT_ITEM);
             Assert.InRange(g_Player.CurrentPosition, 600, 601);
-            g_Player.Stop();
+            g_Player.SeekAbsolute(3600);
+            Assert.Equal("2", Record(Share(@"Films/Alien")).Element("VU").Value);
 
             Press(Action.ActionType.ACTION_MOVE_DOWN);
             Press(Action.ActionType.ACTION_SELECT_ITEM);
             Assert.Equal(image, DaemonTools.MountedImage);
-            Assert.Equal(image, g_Player.CurrentFile);
+            Assert.Equal(new object[] { @"E:\VIDEO_TS\VIDEO_TS.IFO", 200.0 }, new object[] { g_Player.CurrentFile, g_Player.Duration });
         }
     }
 }

@@ -101,14 +101,14 @@ namespace SMC
         {
             //Lecture du XML
             Log.Debug("[SMC] Gestion_XML.vb >> Execution de EVT_Fin()", "");
-            // This handler uses the file name given by the player rather than the explorer
-            // selection, so the .smc sits next to the file that actually ended.
-            object OBJ_Elements = _Parent.SMC_Gestion_XML.LireElements(filename + ".smc");
+            // The .smc sits next to the selected entry, as in EVT_Stop: for a DVD folder or an
+            // image the player's file is the disc's VIDEO_TS.IFO.
+            object OBJ_Elements = _Parent.SMC_Gestion_XML.LireElements(_Parent.SMC_Explorer.Selection_Chemin() + ".smc");
             Gestion_XML.STRUC_XML_smc XML_smcVideos = OBJ_Elements == null ? default(Gestion_XML.STRUC_XML_smc) : (Gestion_XML.STRUC_XML_smc)OBJ_Elements;
             //Modification du XML
             XML_smcVideos.Vu = 2;
             //Ecriture du XML
-            _Parent.SMC_Gestion_XML.EcrireElements(filename + ".smc", XML_smcVideos);
+            _Parent.SMC_Gestion_XML.EcrireElements(_Parent.SMC_Explorer.Selection_Chemin() + ".smc", XML_smcVideos);
             //Mise a jour du replay interne
             _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Vu = 2;
         }
@@ -175,7 +175,7 @@ namespace SMC
             DaemonTools.Mount(STR_CheminISO, out STR_Curdrv);
 
             //On construit le chemin
-            g_Player.PlayDVD(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
+            g_Player.PlayDVD(STR_Curdrv + "\\VIDEO_TS\\VIDEO_TS.IFO");
 
             // On regle le point de restart
             if (BOOL_PARAM2 == 0)
@@ -206,7 +206,7 @@ namespace SMC
             WINDOW_Progress.ShowProgressBar(true);
 
             //On construit le chemin
-            g_Player.PlayDVD(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
+            g_Player.Play(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
             checked
             {
                 // On regle le point de restart

@@ -8,6 +8,7 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 using MediaPortal.GUI.Library;
+using MediaPortal.Util;
 using Action = MediaPortal.GUI.Library.Action;
 
 namespace MediaPortal.Player
@@ -48,15 +49,21 @@ namespace MediaPortal.Player
         public static double CurrentPosition =>
             Playing ? Math.Min(Duration, _seekPosition + (DateTime.Now - _seekTime).TotalSeconds) : 0;
 
-        /// <summary>Plays a file; false when it cannot be read.</summary>
+        /// <summary>Plays a DVD from its VIDEO_TS.IFO; false for any other file.</summary>
         public static bool PlayDVD(string strPath)
+        {
+            return strPath.EndsWith("VIDEO_TS.IFO", StringComparison.OrdinalIgnoreCase) && Play(strPath);
+        }
+
+        /// <summary>Plays a file; false when it cannot be read.</summary>
+        public static bool Play(string strFile)
         {
             if (Playing)
                 Stop();
             byte[] header = new byte[256];
             try
             {
-                using (var stream = File.OpenRead(strPath))
+                using (var stream = File.OpenRead(DaemonTools.FileOnDrive(strFile)))
                     Array.Resize(ref header, stream.Read(header, 0, header.Length));
             }
             catch (IOException)
@@ -65,7 +72,7 @@ namespace MediaPortal.Player
             }
             Match length = Regex.Match(Encoding.ASCII.GetString(header), @"^length=(\d+)", RegexOptions.IgnoreCase);
             Duration = length.Success ? double.Parse(length.Groups[1].Value) : 0;
-            _file = strPath;
+            _file = strFile;
             SeekAbsolute(0);
             return true;
         }

@@ -1,5 +1,8 @@
 // Stand-in for the virtual drive program the MediaPortal host drives (not MediaPortal itself): it
-// answers the drive set in MediaPortal.xml (section daemon, entry drive) and records the image mounted.
+// answers the drive set in MediaPortal.xml (section daemon, entry drive) and records the image
+// mounted. It reads no disc format: a file on the drive is read from the mounted image itself,
+// which stands for the disc's VIDEO_TS\VIDEO_TS.IFO.
+using System;
 using MediaPortal.Profile;
 
 namespace MediaPortal.Util
@@ -19,6 +22,13 @@ namespace MediaPortal.Util
             MountedImage = isoFile;
             virtualDrive = GetVirtualDrive();
             return true;
+        }
+
+        /// <summary>The file that a path reads: the mounted image for a path on the drive, else the path.</summary>
+        internal static string FileOnDrive(string path)
+        {
+            string drive = GetVirtualDrive();
+            return MountedImage != null && !string.IsNullOrEmpty(drive) && path.StartsWith(drive + "\\", StringComparison.OrdinalIgnoreCase) ? MountedImage : path;
         }
     }
 }
