@@ -91,7 +91,7 @@ namespace Tests
             Write(@"Films/Alien.avi");
             string alienCover = Write(@"Films/Alien.avi.j.smc", "");
             Write(@"Films/Brazil.avi");
-            StartSmc("Films");
+            StartSmc("Archives", "Films");
             Open("Films");
             Assert.Equal(alienCover, Cover);
 
@@ -104,6 +104,14 @@ namespace Tests
 
             Assert.Equal(new[] { "Episode" }, Rows());
             Assert.Equal(Share("Films/Saga.j.smc"), Cover);
+
+            Write(@"Films.j.smc", "");
+            Press(Action.ActionType.ACTION_MOVE_LEFT, 2);
+            Open("Films");
+            Press(Action.ActionType.ACTION_MOVE_DOWN, 2);
+            Press(Action.ActionType.ACTION_MOVE_LEFT);
+
+            Assert.Equal("", Cover);
         }
 
         [Fact]

@@ -93,11 +93,10 @@ namespace SMC
             BCK_WORKER_Jaquette.WorkerSupportsCancellation = true;
 
 
+            // Set before ACTION_Source, whose refresh starts the worker that reads this array.
+            STR_Jaquettes_permantentes = new string[0];
             // On initialise l'explorateur
             ACTION_Source();
-            // Set after ACTION_Source, so the first refresh may run the worker before this array
-            // is set; the worker then starts with a null array.
-            STR_Jaquettes_permantentes = new string[0];
             EXPLORER_Rafraichir();
 
 
@@ -114,8 +113,8 @@ namespace SMC
             var J = 0;
             Log.Debug("[SMC] Explorer.vb >> Execution de BCK_WORKER_Jaquette_DoWork()", "");
 
-            // Reads the shared selection with no lock, and fails if VideoElements is empty.
-            while (Operators.CompareString(STR_CheminEnCours_temp, VideoElements[INT_Fichier_PositionAbsolue].Chemin, false) != 0)
+            // Reads the shared selection with no lock; an empty list has no selection and no cover.
+            while (Information.UBound(VideoElements, 1) >= 0 && Operators.CompareString(STR_CheminEnCours_temp, VideoElements[INT_Fichier_PositionAbsolue].Chemin, false) != 0)
             {
                 STR_CheminEnCours_temp = VideoElements[INT_Fichier_PositionAbsolue].Chemin;
 
@@ -124,17 +123,18 @@ namespace SMC
                 if (Information.UBound(STR_Jaquettes_permantentes, 1) >= 0)
                 {
                     var loopTo = Information.UBound(STR_Jaquettes_permantentes, 1);
-                    // Drops the permanent covers whose folder is not a prefix of the current path,
-                    // so a cover only applies while browsing inside its folder.
-                    for (I = 0; I <= loopTo; I++)
+                    // Drops the permanent covers whose folder is neither the current path nor holds
+                    // it, so a cover only applies while browsing inside its folder. The loop runs
+                    // from the end, so a drop moves no entry still to be tested.
+                    for (I = loopTo; I >= 0; I--)
                     {
-                        if (Operators.CompareString(STR_Jaquettes_permantentes[I], Strings.Left(STR_Local_Position, Strings.Len(STR_Jaquettes_permantentes[I])), false) != 0)
+                        if (Operators.CompareString(STR_Jaquettes_permantentes[I] + Path.DirectorySeparatorChar, Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permantentes[I]) + 1), false) != 0)
                         {
                             if (I < Information.UBound(STR_Jaquettes_permantentes, 1))
                             {
                                 // Shifts the later entries down one place before the array is
                                 // shortened by one.
-                                System.Array.Copy((Array)STR_Jaquettes_permantentes, I + 1, (Array)STR_Jaquettes_permantentes, I, checked(STR_Jaquettes_permantentes.Length) - 2);
+                                System.Array.Copy((Array)STR_Jaquettes_permantentes, I + 1, (Array)STR_Jaquettes_permantentes, I, checked(STR_Jaquettes_permantentes.Length - I - 1));
                             }
                             STR_Jaquettes_permantentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permantentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permantentes, 1) - 1 + 1)]));
                         }
@@ -177,7 +177,7 @@ namespace SMC
                         {
                             // With several matching folders, the last match in the array wins,
                             // which is the most recently added and so the deepest folder.
-                            if (Operators.CompareString(Strings.Left(STR_Local_Position, Strings.Len(STR_Jaquettes_permantentes[I])), STR_Jaquettes_permantentes[I], false) == 0)
+                            if (Operators.CompareString(Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permantentes[I]) + 1), STR_Jaquettes_permantentes[I] + Path.DirectorySeparatorChar, false) == 0)
                             {
                                 STR_JaquetteAAfficher = STR_Jaquettes_permantentes[I] + ".j.smc";
                             }
@@ -333,6 +333,7 @@ namespace SMC
             else
             {
                 _Parent.SKINTXT_Synopsis.Label = "";
+                _Parent.SKINIMG_Jaquette.SetFileName("");
             }
 
             // Jaquette
@@ -485,20 +486,20 @@ namespace SMC
                 foreach (FileInfo item2 in Objet_Repertoire.GetFiles())
                 {
                     var Objet_Fichier_Item = item2;
-                    // The extension is matched as a substring of the combined extension strings,
-                    // case-insensitive, so partial matches such as ".av" against ".avi" also pass.
-                    if (Operators.CompareString(Objet_Fichier_Item.Extension, "", false) != 0 && Strings.InStr(Strings.LCase(_Parent.SMC_Configuration.Iso_Extentions + _Parent.SMC_Configuration.Video_Extentions), Strings.LCase(Objet_Fichier_Item.Extension), CompareMethod.Binary) != 0)
+                    // The extension must be a whole entry of the comma-separated extension lists,
+                    // case-insensitive, so ".av" does not pass for ".avi".
+                    if (Operators.CompareString(Objet_Fichier_Item.Extension, "", false) != 0 && Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Iso_Extentions + "," + _Parent.SMC_Configuration.Video_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)
                     {
                         VideoElements = (STRUC_VideoElement[])Utils.CopyArray((Array)VideoElements, (Array)(new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]));
                         VideoElements[Information.UBound(VideoElements, 1)].Nom = Objet_Fichier_Item.Name;
                         VideoElements[Information.UBound(VideoElements, 1)].Chemin = Objet_Fichier_Item.FullName;
-                        if (Strings.InStr(Strings.LCase(_Parent.SMC_Configuration.Iso_Extentions), Strings.LCase(Objet_Fichier_Item.Extension), CompareMethod.Binary) != 0)
+                        if (Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Iso_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)
                         {
                             VideoElements[Information.UBound(VideoElements, 1)].Type = 3;
                         }
                         // If an extension is in both lists, the video type wins because it is
                         // tested last.
-                        if (Strings.InStr(Strings.LCase(_Parent.SMC_Configuration.Video_Extentions), Strings.LCase(Objet_Fichier_Item.Extension), CompareMethod.Binary) != 0)
+                        if (Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Video_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)
                         {
                             VideoElements[Information.UBound(VideoElements, 1)].Type = 4;
                         }
