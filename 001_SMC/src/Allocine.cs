@@ -90,46 +90,58 @@ namespace SMC
             {
                 WEBCLIENT_Client.Proxy = new System.Net.WebProxy("http://" + _Parent.SMC_Configuration.Proxy + "/");
             }
-            HTTP_Req = (HttpWebRequest)System.Net.WebRequest.Create(STR_PARAM1);
-            // This request is made only to read Content-Length. Its response is closed at once,
-            // and the body is fetched again through WebClient.
-            HTTP_Resp = (HttpWebResponse)HTTP_Req.GetResponse();
-            HTTP_Resp.Close();
-            // An unknown length (-1) or zero leaves INT_Taille at 0, which turns off the
-            // percentage updates. The int.MaxValue bound keeps the cast from overflowing.
-            if (HTTP_Resp.ContentLength > 0 && HTTP_Resp.ContentLength <= int.MaxValue)
+            // The streams and the dialog are closed in finally, so a failed download leaves no
+            // file open and no dialog on screen.
+            STREAM_Local = null;
+            STREAM_Web = null;
+            try
             {
-                INT_Taille = (int)HTTP_Resp.ContentLength;
-            }
-            else
-            {
-                INT_Taille = 0;
-            }
-            INT_Pos = 0;
-            STREAM_Web = WEBCLIENT_Client.OpenRead(STR_PARAM1);
-            STREAM_Local = (Stream)new FileStream(STR_PARAM2, FileMode.Create, FileAccess.Write, FileShare.None);
-            INT_Stream = 0;
-            buffer = new byte[8192];
-            INT_Stream = STREAM_Web.Read(buffer, 0, buffer.Length);
-            while (INT_Stream > 0)
-            {
-                STREAM_Local.Write(buffer, 0, INT_Stream);
-                INT_Pos = INT_Pos + INT_Stream;
-                if (INT_Taille > 0)
+                HTTP_Req = (HttpWebRequest)System.Net.WebRequest.Create(STR_PARAM1);
+                // This request is made only to read Content-Length. Its response is closed at once,
+                // and the body is fetched again through WebClient.
+                HTTP_Resp = (HttpWebResponse)HTTP_Req.GetResponse();
+                HTTP_Resp.Close();
+                // An unknown length (-1) or zero leaves INT_Taille at 0, which turns off the
+                // percentage updates. The int.MaxValue bound keeps the cast from overflowing.
+                if (HTTP_Resp.ContentLength > 0 && HTTP_Resp.ContentLength <= int.MaxValue)
                 {
-                    // The +1 in the divisor keeps the ratio below 1 before rounding. For example,
-                    // 4096 of 8192 bytes gives round(4096 / 8193 * 100) = 50. Math.Min caps the
-                    // value at 100.
-                    f.SetPercentage((int)Math.Min(100, Math.Round((double)INT_Pos / ((double)INT_Taille + 1) * 100)));
+                    INT_Taille = (int)HTTP_Resp.ContentLength;
                 }
-                // Called on every chunk, even when the length is unknown, so the dialog keeps
-                // being processed.
-                f.Progress();
+                else
+                {
+                    INT_Taille = 0;
+                }
+                INT_Pos = 0;
+                STREAM_Web = WEBCLIENT_Client.OpenRead(STR_PARAM1);
+                STREAM_Local = (Stream)new FileStream(STR_PARAM2, FileMode.Create, FileAccess.Write, FileShare.None);
+                INT_Stream = 0;
+                buffer = new byte[8192];
                 INT_Stream = STREAM_Web.Read(buffer, 0, buffer.Length);
+                while (INT_Stream > 0)
+                {
+                    STREAM_Local.Write(buffer, 0, INT_Stream);
+                    INT_Pos = INT_Pos + INT_Stream;
+                    if (INT_Taille > 0)
+                    {
+                        // The +1 in the divisor keeps the ratio below 1 before rounding. For example,
+                        // 4096 of 8192 bytes gives round(4096 / 8193 * 100) = 50. Math.Min caps the
+                        // value at 100.
+                        f.SetPercentage((int)Math.Min(100, Math.Round((double)INT_Pos / ((double)INT_Taille + 1) * 100)));
+                    }
+                    // Called on every chunk, even when the length is unknown, so the dialog keeps
+                    // being processed.
+                    f.Progress();
+                    INT_Stream = STREAM_Web.Read(buffer, 0, buffer.Length);
+                }
             }
-            STREAM_Local.Close();
-            STREAM_Web.Close();
-            f.Close();
+            finally
+            {
+                if (STREAM_Local != null)
+                    STREAM_Local.Close();
+                if (STREAM_Web != null)
+                    STREAM_Web.Close();
+                f.Close();
+            }
         }
 
         /// <summary>
@@ -241,11 +253,11 @@ namespace SMC
                 STR_Nom = STR_Nom.Substring(0, STR_Nom.LastIndexOf(".", StringComparison.Ordinal));
             }
 
-            // The name goes into the query string unencoded, where a raw "&" would start a new
-            // parameter.
+            // An "&" is searched as " et "; the name is escaped, so "#", "+", "%" or "?" in it reach
+            // the query as typed.
             STR_Nom = STR_Nom.Replace("&", " et ");
 
-            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + STR_Nom + "&partner=YOUR_PARTNER_ID").ToString());
+            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
             XMLLST_xmlLst = XMLDOC_doc.GetElementsByTagName("movie");
             if (XMLLST_xmlLst.Count > 0)
             {
@@ -408,7 +420,7 @@ namespace SMC
                 STR_Nom = STR_Nom.Substring(0, STR_Nom.LastIndexOf(".", StringComparison.Ordinal));
             }
             STR_Nom = STR_Nom.Replace("&", " et ");
-            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + STR_Nom + "&partner=YOUR_PARTNER_ID").ToString());
+            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
             XMLLST_xmlLst = XMLDOC_doc.GetElementsByTagName("tvseries");
             if (XMLLST_xmlLst.Count > 0)
             {
