@@ -51,37 +51,44 @@ namespace SMC
                 CLASS_XML.XmlResolver = null;
                 CLASS_XML.WhitespaceHandling = WhitespaceHandling.Significant;
 
-                // Tags are read in this fixed order with ReadToFollowing; once one is missing the
-                // reader reaches the end, so that tag and all later ones keep their defaults.
-                CLASS_XML.ReadToFollowing("VU");
-                STR_Retour = CLASS_XML.ReadString();
-                if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
+                // The reader is closed in finally, so a malformed file that makes a read throw
+                // leaves no handle open.
+                try
                 {
-                    STRUC_XML.Vu = Conversions.ToInteger(STR_Retour);
-                }
+                    // Tags are read in this fixed order with ReadToFollowing; once one is missing the
+                    // reader reaches the end, so that tag and all later ones keep their defaults.
+                    CLASS_XML.ReadToFollowing("VU");
+                    STR_Retour = CLASS_XML.ReadString();
+                    if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
+                    {
+                        STRUC_XML.Vu = Conversions.ToInteger(STR_Retour);
+                    }
 
-                CLASS_XML.ReadToFollowing("POSITION");
-                STR_Retour = CLASS_XML.ReadString();
-                if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
+                    CLASS_XML.ReadToFollowing("POSITION");
+                    STR_Retour = CLASS_XML.ReadString();
+                    if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
+                    {
+                        STRUC_XML.Position = Conversions.ToInteger(STR_Retour);
+                    }
+
+                    CLASS_XML.ReadToFollowing("DVDPOSITION");
+                    STRUC_XML.DVDPosition = CLASS_XML.ReadString();
+
+                    CLASS_XML.ReadToFollowing("DUREE");
+                    STR_Retour = CLASS_XML.ReadString();
+                    if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
+                    {
+                        STRUC_XML.Duree = Conversions.ToInteger(STR_Retour);
+                    }
+
+                    CLASS_XML.ReadToFollowing("SYNOPSIS");
+                    STRUC_XML.Synopsis = CLASS_XML.ReadString();
+                }
+                finally
                 {
-                    STRUC_XML.Position = Conversions.ToInteger(STR_Retour);
+                    // On ferme
+                    CLASS_XML.Close();
                 }
-
-                CLASS_XML.ReadToFollowing("DVDPOSITION");
-                STRUC_XML.DVDPosition = CLASS_XML.ReadString();
-
-                CLASS_XML.ReadToFollowing("DUREE");
-                STR_Retour = CLASS_XML.ReadString();
-                if (Operators.CompareString(STR_Retour, "", false) != 0 && Versioned.IsNumeric(STR_Retour))
-                {
-                    STRUC_XML.Duree = Conversions.ToInteger(STR_Retour);
-                }
-
-                CLASS_XML.ReadToFollowing("SYNOPSIS");
-                STRUC_XML.Synopsis = CLASS_XML.ReadString();
-
-                // On ferme
-                CLASS_XML.Close();
             }
 
             return STRUC_XML;
