@@ -93,6 +93,8 @@ namespace Tests
 
             Press(Action.ActionType.ACTION_MOVE_DOWN);
             Press(Action.ActionType.ACTION_SELECT_ITEM);
+            Assert.True(GUIWaitCursor.IsVisible);
+            Application.DoEvents();
 
             Assert.Equal(9990, GUIWindowManager.ActiveWindow);
             Assert.True(browser.Visible);
@@ -105,6 +107,12 @@ namespace Tests
             Assert.Equal(0, GUIWindowManager.ActiveWindow);
             Assert.False(browser.Visible);
             Assert.Equal("about:blank", browser.Url.AbsoluteUri);
+
+            Press(Action.ActionType.ACTION_SELECT_ITEM);
+            Press(Action.ActionType.ACTION_PREVIOUS_MENU);
+            Application.DoEvents();
+            Assert.False(browser.Visible);
+            Assert.False(GUIWaitCursor.IsVisible);
 
             GUIWindowManager.GetWindow(9990).DeInit();
             Assert.True(browser.IsDisposed);

@@ -134,8 +134,12 @@ namespace MPflashdemo
             _webBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(_webBrowser_DocumentCompleted);
             // Leaving the screen navigates to about:blank, and that load must not make the browser
             // visible again.
+            // A visit left before its page finished ends here, and its wait cursor with it.
             if (_webBrowser.Url.AbsoluteUri == "about:blank")
+            {
+                GUIWaitCursor.Dispose();
                 return;
+            }
             try
             {
                 _webBrowser.Visible = true;

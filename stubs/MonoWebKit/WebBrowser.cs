@@ -1,7 +1,7 @@
 // Stand-in for a web browser engine, a renderer that is not rebuilt: Mono's WebBrowser control has
 // no engine on Linux, and takes this one when MONO_BROWSER_ENGINE=webkit. It fetches and draws
-// nothing but the address: a navigation starts, commits and finishes at once, and the document
-// knows its address.
+// nothing but the address: a navigation starts at once and finishes once the window's messages
+// run, as a page loads while the program goes on, and the document knows its address.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -15,6 +15,7 @@ namespace Mono.WebKit
     public class WebBrowser : IWebBrowser, INavigation
     {
         private string _url;
+        private Control _control;
         private readonly IDocument _document;
 
         public WebBrowser()
@@ -47,7 +48,7 @@ namespace Mono.WebKit
         /// <summary>Takes the control's window, where the address of the page is written.</summary>
         public bool Load(IntPtr handle, int width, int height)
         {
-            Control control = Control.FromHandle(handle);
+            Control control = _control = Control.FromHandle(handle);
             if (control != null)
                 control.Paint += (sender, e) =>
                 {
@@ -78,7 +79,11 @@ namespace Mono.WebKit
         {
             LoadStarted?.Invoke(this, new LoadStartedEventArgs(url, ""));
             _url = url;
-            Reload();
+            // A later navigation replaces one that has not finished.
+            if (_control != null)
+                _control.BeginInvoke(new MethodInvoker(() => { if (_url == url) Reload(); }));
+            else
+                Reload();
         }
 
         public void Reload()
