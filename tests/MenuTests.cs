@@ -101,20 +101,20 @@ namespace Tests
         [Fact]
         public void AFileAndAFolderAreRenamedWithTheirSideFiles()
         {
-            Write(@"Films/Alien.avi");
-            Write(@"Films/Alien.avi.smc", "<SMC><VU>2</VU></SMC>");
-            Write(@"Films/Alien.avi.j.smc", "");
-            Write(@"Films/Saga/Episode.avi");
-            Write(@"Films/Saga.j.smc", "");
-            StartSmc("Films");
-            Open("Films");
+            Write(@"Films.HD/Alien.avi");
+            Write(@"Films.HD/Alien.avi.smc", "<SMC><VU>2</VU></SMC>");
+            Write(@"Films.HD/Alien.avi.j.smc", "");
+            Write(@"Films.HD/Saga/Episode.avi");
+            Write(@"Films.HD/Saga.j.smc", "");
+            StartSmc("Films.HD");
+            Open("Films.HD");
 
             Menu(4, "Nouveau");
             Press(Action.ActionType.ACTION_MOVE_DOWN);
             Menu(2, "Feuilleton");
 
             Assert.Equal(new[] { "Feuilleton", "Feuilleton.j.smc", "Nouveau.avi", "Nouveau.avi.j.smc", "Nouveau.avi.smc" },
-                Directory.GetFileSystemEntries(Share("Films")).Select(Path.GetFileName).OrderBy(name => name, System.StringComparer.Ordinal));
+                Directory.GetFileSystemEntries(Share("Films.HD")).Select(Path.GetFileName).OrderBy(name => name, System.StringComparer.Ordinal));
             Assert.Equal(new[] { "Nouveau", "Feuilleton" }, Rows());
             Assert.Equal("\nAlien_", Shown[1]);
         }

@@ -602,13 +602,13 @@ namespace SMC
         {
             Log.Debug("[SMC] Explorer.vb >> Execution de Selection_Extention()", "");
 
-            // Taken from the full path, so a dot in a parent folder name with none in the file
-            // name returns part of the path.
-            int I = Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), ".", -1, CompareMethod.Binary);
+            // Taken from the name, as in Selection_Nom_Sans_Extention, so a dot in a parent
+            // folder's name is not taken for one.
+            int I = Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Nom()), ".", -1, CompareMethod.Binary);
             if (I > 0)
             {
                 // The result includes the dot, for example ".avi".
-                return Strings.Mid(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), I);
+                return Strings.Mid(Conversions.ToString(_Parent.SMC_Explorer.Selection_Nom()), I);
             }
             else
             {
