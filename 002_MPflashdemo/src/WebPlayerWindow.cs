@@ -133,8 +133,7 @@ namespace MPflashdemo
             // every visit.
             _webBrowser.DocumentCompleted -= new WebBrowserDocumentCompletedEventHandler(_webBrowser_DocumentCompleted);
             // Leaving the screen navigates to about:blank, and that load must not make the browser
-            // visible again.
-            // A visit left before its page finished ends here, and its wait cursor with it.
+            // visible again; a visit left before its page finished ends here, with its wait cursor.
             if (_webBrowser.Url.AbsoluteUri == "about:blank")
             {
                 GUIWaitCursor.Dispose();
