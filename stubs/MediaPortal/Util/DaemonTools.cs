@@ -12,6 +12,8 @@ namespace MediaPortal.Util
         /// <summary>The disc image mounted last, or null.</summary>
         public static string MountedImage { get; private set; }
 
+        private static string _mountedDrive;
+
         public static string GetVirtualDrive()
         {
             return new MPSettings().GetValue("daemon", "drive");
@@ -20,15 +22,14 @@ namespace MediaPortal.Util
         public static bool Mount(string isoFile, out string virtualDrive)
         {
             MountedImage = isoFile;
-            virtualDrive = GetVirtualDrive();
+            virtualDrive = _mountedDrive = GetVirtualDrive();
             return true;
         }
 
         /// <summary>The file that a path reads: the mounted image for a path on the drive, else the path.</summary>
         internal static string FileOnDrive(string path)
         {
-            string drive = GetVirtualDrive();
-            return MountedImage != null && !string.IsNullOrEmpty(drive) && path.StartsWith(drive + "\\", StringComparison.OrdinalIgnoreCase) ? MountedImage : path;
+            return !string.IsNullOrEmpty(_mountedDrive) && path.StartsWith(_mountedDrive + "\\", StringComparison.OrdinalIgnoreCase) ? MountedImage : path;
         }
     }
 }
