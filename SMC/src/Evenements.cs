@@ -71,7 +71,7 @@ namespace SMC
 					if (_Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Vu == 1) 
 					{
 						// --- affichage du menu de choix si la vidéo a déjà été vue
-						Choix_Menu = ((MediaPortal.Dialogs.GUIDialogMenu) (MediaPortal.GUI.Library.GUIWindowManager.GetWindow(2012)));
+						Choix_Menu = ((MediaPortal.Dialogs.GUIDialogMenu) (MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_MENU)));
 						Choix_Menu.Reset();
 						Choix_Menu.ShowQuickNumbers = false;
 						Choix_Menu.SetHeading("LIRE A PARTIR:");

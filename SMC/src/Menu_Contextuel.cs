@@ -21,7 +21,7 @@ namespace SMC
             // CONTEXT MENU VIDEO
             if (Operators.ConditionalCompareObjectGreater(_Parent.SMC_Explorer.Selection_Type(), 1, false))
             {
-                var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(2012);
+                var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_MENU);
                 GUI_menu.Reset();
                 GUI_menu.ShowQuickNumbers = false;
 
@@ -109,7 +109,7 @@ namespace SMC
                 // to the right action.
                 bool BOOL_JAQUETTE = false;
 
-                var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(2012);
+                var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_MENU);
                 GUI_menu.Reset();
                 GUI_menu.ShowQuickNumbers = false;
                 GUI_menu.SetHeading(_Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
@@ -175,7 +175,7 @@ namespace SMC
             string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Supprimer()";
             MediaPortal.GUI.Library.Log.Debug(METHODE, "");
 
-            var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(100);
+            var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_YES_NO);
             GUI_dialog.Reset();
             GUI_dialog.SetHeading("SUPPRESSION");
             GUI_dialog.SetLine(1, "VOULEZ VOUS VRAIMENT SUPPRIMER:");
@@ -248,7 +248,7 @@ namespace SMC
             string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Supprimer_Repertoire()";
             MediaPortal.GUI.Library.Log.Debug(METHODE, "");
 
-            var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(100);
+            var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_YES_NO);
             GUI_dialog.Reset();
             GUI_dialog.SetHeading("SUPPRESSION");
             GUI_dialog.SetLine(1, "VOULEZ VOUS VRAIMENT SUPPRIMER:");
@@ -308,7 +308,7 @@ namespace SMC
             string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Renommer()";
             MediaPortal.GUI.Library.Log.Debug(METHODE, "");
 
-            var GUI_input = (MediaPortal.Dialogs.VirtualKeyboard)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(1002);
+            var GUI_input = (MediaPortal.Dialogs.VirtualKeyboard)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_VIRTUAL_KEYBOARD);
             GUI_input.Reset();
             GUI_input.Text = Conversions.ToString(_Parent.SMC_Explorer.Selection_Nom_Sans_Extention());
             GUI_input.DoModal(MediaPortal.GUI.Library.GUIWindowManager.ActiveWindow);
@@ -375,7 +375,7 @@ namespace SMC
             string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Deplacer()";
             MediaPortal.GUI.Library.Log.Debug(METHODE, "");
 
-            var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow(2012);
+            var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_MENU);
             GUI_menu.Reset();
             GUI_menu.ShowQuickNumbers = false;
             GUI_menu.SetHeading("DEPLACER: " + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
