@@ -200,11 +200,11 @@ namespace SMC
             // Ligne de séparation du haut
             if (Information.UBound(VideoElements, 1) == -1)
             {
-                _Parent.SMC_Skin.SKINSKINIMG_Separateur_Visible(0, false);
+                _Parent.SMC_Skin.SKINIMG_Separateur_Visible(0, false);
             }
             else
             {
-                _Parent.SMC_Skin.SKINSKINIMG_Separateur_Visible(0, true);
+                _Parent.SMC_Skin.SKINIMG_Separateur_Visible(0, true);
             }
 
             // Rows 0 to 14 are always drawn; rows past the end of the list are blanked so old text
@@ -214,7 +214,7 @@ namespace SMC
                 // SI l'element de définit pas, effacement du contenu
                 if (I <= Information.UBound(VideoElements, 1))
                 {
-                    _Parent.SMC_Skin.SKINSKINIMG_Separateur_Visible(checked(I + 1), true);
+                    _Parent.SMC_Skin.SKINIMG_Separateur_Visible(checked(I + 1), true);
 
                     STR_Affichage = VideoElements[checked(I + INT_Fichier_PositionAbsolue - INT_Fichier_PositionRelative)].Nom;
 
@@ -281,7 +281,7 @@ namespace SMC
                 else
                 {
                     // Element indef
-                    _Parent.SMC_Skin.SKINSKINIMG_Separateur_Visible(checked(I + 1), false);
+                    _Parent.SMC_Skin.SKINIMG_Separateur_Visible(checked(I + 1), false);
                     _Parent.SMC_Skin.SKINLBL_Texte_Label(I, "&H00000000", "");
                     _Parent.SMC_Skin.SKINIMG_Vu_Setfilename(I, "");
                     _Parent.SMC_Skin.SKINIMG_Type_Setfilename(I, "");

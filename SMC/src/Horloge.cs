@@ -15,7 +15,7 @@ namespace SMC
 		//DECLARATIONS
 		//--------
 		private Plugin _Parent;
-		private Timer TIMER_Hologe;
+		private Timer TIMER_Horloge;
 		//--------
 		//EVENEMENTS
 		//--------
@@ -24,17 +24,17 @@ namespace SMC
 		{
 			_Parent = CLASS_Param1;
 			//Set up a timer that triggers every 10 seconds.
-			TIMER_Hologe = new Timer();
+			TIMER_Horloge = new Timer();
 			// The interval is in milliseconds, so 10000 is ten seconds; the minute shown may lag
 			// by up to that much.
-			TIMER_Hologe.Interval = 10000;
-			TIMER_Hologe.Elapsed += TIMER_Hologe_Declenche;
-			TIMER_Hologe.Start();
+			TIMER_Horloge.Interval = 10000;
+			TIMER_Horloge.Elapsed += TIMER_Horloge_Declenche;
+			TIMER_Horloge.Start();
 			// The label is filled once at once so it is not blank before the first tick.
 			HORLOGE_Rafraichir();
 		}
 		//Evenement > Timer
-		private void TIMER_Hologe_Declenche(Object sender, ElapsedEventArgs e)
+		private void TIMER_Horloge_Declenche(Object sender, ElapsedEventArgs e)
 		{
 			HORLOGE_Rafraichir();
 		}

@@ -22,9 +22,9 @@ namespace SMC
         /// Shows or hides one list separator by index. Only 0 to 15 are handled; any other index
         /// matches no case and does nothing, with no exception.
         /// </summary>
-        public void SKINSKINIMG_Separateur_Visible(int INT_PARAM1, bool BOOL_PARAM2)
+        public void SKINIMG_Separateur_Visible(int INT_PARAM1, bool BOOL_PARAM2)
         {
-            Log.Debug("[SMC] Skin.vb >> Execution de SKINSKINIMG_Separateur_Visible()", "");
+            Log.Debug("[SMC] Skin.vb >> Execution de SKINIMG_Separateur_Visible()", "");
 
             switch (INT_PARAM1)
             {
