@@ -52,7 +52,7 @@ namespace SMC
         /// Folder paths whose own cover is reused for every element below them, until the browsed
         /// path leaves that folder.
         /// </summary>
-        public string[] STR_Jaquettes_permantentes;
+        public string[] STR_Jaquettes_permanentes;
         private BackgroundWorker _BCK_WORKER_Jaquette;
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace SMC
 
 
             // Set before ACTION_Source, whose refresh starts the worker that reads this array.
-            STR_Jaquettes_permantentes = new string[0];
+            STR_Jaquettes_permanentes = new string[0];
             // On initialise l'explorateur
             ACTION_Source();
             EXPLORER_Rafraichir();
@@ -120,39 +120,39 @@ namespace SMC
 
                 STR_Local_Position = STR_CheminEnCours_temp;
 
-                if (Information.UBound(STR_Jaquettes_permantentes, 1) >= 0)
+                if (Information.UBound(STR_Jaquettes_permanentes, 1) >= 0)
                 {
-                    var loopTo = Information.UBound(STR_Jaquettes_permantentes, 1);
+                    var loopTo = Information.UBound(STR_Jaquettes_permanentes, 1);
                     // Drops the permanent covers whose folder is neither the current path nor holds
                     // it, so a cover only applies while browsing inside its folder. The loop runs
                     // from the end, so a drop moves no entry still to be tested.
                     for (I = loopTo; I >= 0; I--)
                     {
-                        if (Operators.CompareString(STR_Jaquettes_permantentes[I] + Path.DirectorySeparatorChar, Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permantentes[I]) + 1), false) != 0)
+                        if (Operators.CompareString(STR_Jaquettes_permanentes[I] + Path.DirectorySeparatorChar, Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permanentes[I]) + 1), false) != 0)
                         {
-                            if (I < Information.UBound(STR_Jaquettes_permantentes, 1))
+                            if (I < Information.UBound(STR_Jaquettes_permanentes, 1))
                             {
                                 // Shifts the later entries down one place before the array is
                                 // shortened by one.
-                                System.Array.Copy((Array)STR_Jaquettes_permantentes, I + 1, (Array)STR_Jaquettes_permantentes, I, checked(STR_Jaquettes_permantentes.Length - I - 1));
+                                System.Array.Copy((Array)STR_Jaquettes_permanentes, I + 1, (Array)STR_Jaquettes_permanentes, I, checked(STR_Jaquettes_permanentes.Length - I - 1));
                             }
-                            STR_Jaquettes_permantentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permantentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permantentes, 1) - 1 + 1)]));
+                            STR_Jaquettes_permanentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permanentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) - 1 + 1)]));
                         }
                     }
                 }
                 else
                 {
-                    STR_Jaquettes_permantentes = new string[0];
+                    STR_Jaquettes_permanentes = new string[0];
                 }
 
                 // Si une jaquette spécifique existe
                 if (File.Exists(STR_Local_Position + ".j.smc"))
                 {
                     var VAR_PermanentTemp = default(bool);
-                    var loopTo1 = Information.UBound(STR_Jaquettes_permantentes, 1);
+                    var loopTo1 = Information.UBound(STR_Jaquettes_permanentes, 1);
                     for (J = 0; J <= loopTo1; J++)
                     {
-                        if (Operators.CompareString(STR_Jaquettes_permantentes[J], STR_Local_Position, false) == 0)
+                        if (Operators.CompareString(STR_Jaquettes_permanentes[J], STR_Local_Position, false) == 0)
                         {
                             VAR_PermanentTemp = true;
                         }
@@ -161,8 +161,8 @@ namespace SMC
                     // cover on a DVD or file shows just for that element.
                     if (VideoElements[INT_Fichier_PositionAbsolue].Type <= 1 & VAR_PermanentTemp == false)
                     {
-                        STR_Jaquettes_permantentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permantentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permantentes, 1) + 1 + 1)]));
-                        STR_Jaquettes_permantentes[Information.UBound(STR_Jaquettes_permantentes, 1)] = STR_Local_Position;
+                        STR_Jaquettes_permanentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permanentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) + 1 + 1)]));
+                        STR_Jaquettes_permanentes[Information.UBound(STR_Jaquettes_permanentes, 1)] = STR_Local_Position;
                     }
                     _Parent.SKINIMG_Jaquette.SetFileName(STR_Local_Position + ".j.smc");
                 }
@@ -170,16 +170,16 @@ namespace SMC
                 {
                     // Sinon on vérifie si une jaquette permanente existe
                     STR_JaquetteAAfficher = "";
-                    if (Information.UBound(STR_Jaquettes_permantentes, 1) >= 0)
+                    if (Information.UBound(STR_Jaquettes_permanentes, 1) >= 0)
                     {
-                        var loopTo2 = Information.UBound(STR_Jaquettes_permantentes, 1);
+                        var loopTo2 = Information.UBound(STR_Jaquettes_permanentes, 1);
                         for (I = 0; I <= loopTo2; I++)
                         {
                             // With several matching folders, the last match in the array wins,
                             // which is the most recently added and so the deepest folder.
-                            if (Operators.CompareString(Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permantentes[I]) + 1), STR_Jaquettes_permantentes[I] + Path.DirectorySeparatorChar, false) == 0)
+                            if (Operators.CompareString(Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permanentes[I]) + 1), STR_Jaquettes_permanentes[I] + Path.DirectorySeparatorChar, false) == 0)
                             {
-                                STR_JaquetteAAfficher = STR_Jaquettes_permantentes[I] + ".j.smc";
+                                STR_JaquetteAAfficher = STR_Jaquettes_permanentes[I] + ".j.smc";
                             }
                         }
                     }

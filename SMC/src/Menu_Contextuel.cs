@@ -349,12 +349,12 @@ namespace SMC
                 // Any saved cover entry that held the old path is updated, so it still matches the
                 // item after the rename.
                 int START_LOOP = 0;
-                int INT_i = Information.UBound(_Parent.SMC_Explorer.STR_Jaquettes_permantentes, 1);
+                int INT_i = Information.UBound(_Parent.SMC_Explorer.STR_Jaquettes_permanentes, 1);
                 for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                 {
-                    if (StringType.StrCmp(_Parent.SMC_Explorer.STR_Jaquettes_permantentes[BCL_i], _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin, false) == 0)
+                    if (StringType.StrCmp(_Parent.SMC_Explorer.STR_Jaquettes_permanentes[BCL_i], _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin, false) == 0)
                     {
-                        _Parent.SMC_Explorer.STR_Jaquettes_permantentes[BCL_i] = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
+                        _Parent.SMC_Explorer.STR_Jaquettes_permanentes[BCL_i] = Conversions.ToString(Strings.Left(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), checked(Strings.InStrRev(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), Path.DirectorySeparatorChar.ToString(), -1, Constants.vbBinaryCompare))) + GUI_input.Text + _Parent.SMC_Explorer.Selection_Extention());
                     }
                 }
                 // The list entry is updated last because the path building above still reads
