@@ -224,9 +224,9 @@ namespace SMC
         /// Searches films by the name of the video file at path STR_PARAM1. Shows the matches, then
         /// saves the chosen poster and synopsis. With no match, it shows an error dialog.
         /// </summary>
-        public void Recherce_Film(string STR_PARAM1)
+        public void Recherche_Film(string STR_PARAM1)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de Recherce_Film()";
+            string Log = "[SMC] Allocine.vb >> Execution de Recherche_Film()";
 			MediaPortal.GUI.Library.Log.Debug(Log);
 			int INT_Boul;
             int INT_i;
@@ -394,12 +394,12 @@ namespace SMC
         }
 
         /// <summary>
-        /// Same flow as Recherce_Film, but over "tvseries" elements with "yearStart" as the year.
+        /// Same flow as Recherche_Film, but over "tvseries" elements with "yearStart" as the year.
         /// Only the poster is saved; no synopsis or .smc record is written.
         /// </summary>
-        public void Recherce_Serie(string STR_PARAM1)
+        public void Recherche_Serie(string STR_PARAM1)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de Recherce_Serie()";
+            string Log = "[SMC] Allocine.vb >> Execution de Recherche_Serie()";
 			MediaPortal.GUI.Library.Log.Debug(Log);
 			int INT_Boul;
             int INT_i;

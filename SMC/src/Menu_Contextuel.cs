@@ -54,7 +54,7 @@ namespace SMC
                 switch (GUI_menu.SelectedLabel)
                 {
                     case 0:
-                        _Parent.SMC_Allocine.Recherce_Film(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
+                        _Parent.SMC_Allocine.Recherche_Film(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
                         break;
                     case 1:
                         Deplacer();
@@ -126,7 +126,7 @@ namespace SMC
                 switch (GUI_menu.SelectedLabel)
                 {
                     case 0:
-                        _Parent.SMC_Allocine.Recherce_Serie(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
+                        _Parent.SMC_Allocine.Recherche_Serie(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()));
                         break;
                     case 1:
                         {
