@@ -116,7 +116,7 @@ namespace SMC
         //FONCTIONS
         //--------
         //Lecture d'un repertoire DVD
-        public void LECTURE_Dvd_Repertoire(string STR_PARAM1, int BOOL_PARAM2)
+        public void LECTURE_Dvd_Repertoire(string STR_PARAM1, int INT_PARAM2)
         {
             Log.Debug("[SMC] Gestion_XML.vb >> Execution de LECTURE_Dvd_Repertoire()", "");
 
@@ -137,7 +137,7 @@ namespace SMC
             checked
             {
                 // On regle le point de restart
-                if (BOOL_PARAM2 == 0)
+                if (INT_PARAM2 == 0)
                 {
                     //Conversion base 64
                     byte[] BYTE_PositionDVD = Convert.FromBase64String(_Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].DVDPosition);
@@ -151,7 +151,7 @@ namespace SMC
             }
         }
         //Lecture d'un ISO
-        public void LECTURE_Dvd_Iso(string STR_PARAM1, int BOOL_PARAM2)
+        public void LECTURE_Dvd_Iso(string STR_PARAM1, int INT_PARAM2)
         {
             Log.Debug("[SMC] Gestion_XML.vb >> Execution de LECTURE_Dvd_Iso()", "");
 
@@ -178,7 +178,7 @@ namespace SMC
             g_Player.PlayDVD(STR_Curdrv + "\\VIDEO_TS\\VIDEO_TS.IFO");
 
             // On regle le point de restart
-            if (BOOL_PARAM2 == 0)
+            if (INT_PARAM2 == 0)
             {
                 //Conversion base 64
                 byte[] BYTE_PositionDVD = Convert.FromBase64String(_Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].DVDPosition);
@@ -189,7 +189,7 @@ namespace SMC
             WINDOW_Progress.Close();
         }
         //Lecture d'un DivX
-        public void LECTURE_DivX(string STR_PARAM1, int BOOL_PARAM2)
+        public void LECTURE_DivX(string STR_PARAM1, int INT_PARAM2)
         {
             Log.Debug("[SMC] Gestion_XML.vb >> Execution de LECTURE_DivX()", "");
 
@@ -210,7 +210,7 @@ namespace SMC
             checked
             {
                 // On regle le point de restart
-                if (BOOL_PARAM2 == 0)
+                if (INT_PARAM2 == 0)
                 {
                     // Files resume by seconds, so the stored position is read as a number and
                     // sought directly.
