@@ -113,7 +113,7 @@ namespace SMC
                 }
                 INT_Pos = 0;
                 STREAM_Web = WEBCLIENT_Client.OpenRead(STR_PARAM1);
-                STREAM_Local = (Stream)new FileStream(STR_PARAM2, FileMode.Create, FileAccess.Write, FileShare.None);
+                STREAM_Local = new FileStream(STR_PARAM2, FileMode.Create, FileAccess.Write, FileShare.None);
                 INT_Stream = 0;
                 buffer = new byte[8192];
                 INT_Stream = STREAM_Web.Read(buffer, 0, buffer.Length);
@@ -164,7 +164,7 @@ namespace SMC
             OriginalImage = new Bitmap(STR_PARAM1);
 
             // Height = Height * 600 / Width. For example, 400x600 becomes 600x900.
-            INT_height = (int)System.Math.Round(System.Math.Round((OriginalImage.Height * (600 / (double)OriginalImage.Width))));
+            INT_height = (int)System.Math.Round(OriginalImage.Height * (600 / (double)OriginalImage.Width));
 
             ResizedImage = new Bitmap(600, INT_height);
 
@@ -257,34 +257,34 @@ namespace SMC
             // the query as typed.
             STR_Nom = STR_Nom.Replace("&", " et ");
 
-            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
+            XMLDOC_doc.LoadXml(HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
             XMLLST_xmlLst = XMLDOC_doc.GetElementsByTagName("movie");
             if (XMLLST_xmlLst.Count > 0)
             {
                 for (INT_Boul = 0; INT_Boul <= XMLLST_xmlLst.Count - 1; INT_Boul++)
                 {
-                    XMLLST_xmlLst1 = XMLLST_xmlLst[(int)(INT_Boul)].ChildNodes;
+                    XMLLST_xmlLst1 = XMLLST_xmlLst[INT_Boul].ChildNodes;
                     Array.Resize(ref TAB_STRUC_Allocine, TAB_STRUC_Allocine.Length + 1);
                     // Every movie element needs a "code" attribute. Without it, Attributes["code"]
                     // is null and this line throws.
-                    TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Id = XMLLST_xmlLst[(int)(INT_Boul)].Attributes["code"].Value;
+                    TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Id = XMLLST_xmlLst[INT_Boul].Attributes["code"].Value;
 					for (INT_i = 0; INT_i <= XMLLST_xmlLst1.Count - 1; INT_i++)
                     {
                         // "title" and "originalTitle" write the same field, so whichever child
                         // comes later wins. A poster element must carry "href".
-                        switch (XMLLST_xmlLst1[(int)(INT_i)].Name)
+                        switch (XMLLST_xmlLst1[INT_i].Name)
                         {
                             case "originalTitle":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "title":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "productionYear":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Annee = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Annee = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "poster":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Image = XMLLST_xmlLst1[(int)(INT_i)].Attributes["href"].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Image = XMLLST_xmlLst1[INT_i].Attributes["href"].InnerText;
 								break;
                         }
                     }
@@ -321,7 +321,7 @@ namespace SMC
                     {
                         STR_Titre = STR_Titre + " (" + TAB_STRUC_Allocine[INT_Boul].Annee + ")";
                     }
-                    MENU_Menu.Add((string)STR_Titre);
+                    MENU_Menu.Add(STR_Titre);
                 }
 
                 MENU_Menu.DoModal(MediaPortal.GUI.Library.GUIWindowManager.ActiveWindow);
@@ -330,7 +330,7 @@ namespace SMC
                 // array, since items were added in array order.
                 if (MENU_Menu.SelectedLabel >= 0)
                 {
-                    XMLDOC_doc1.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/movie?code=" + TAB_STRUC_Allocine[(int)(MENU_Menu.SelectedLabel)].Id + "&partner=YOUR_PARTNER_ID").ToString());
+                    XMLDOC_doc1.LoadXml(HTTP_Requete("http://api.allocine.fr/xml/movie?code=" + TAB_STRUC_Allocine[MENU_Menu.SelectedLabel].Id + "&partner=YOUR_PARTNER_ID").ToString());
                     XMLLST_xmlLst2 = XMLDOC_doc1.GetElementsByTagName("movie");
                     // Stays empty when the details have no movie or synopsis element. The empty
                     // value is still written over any stored synopsis.
@@ -340,32 +340,32 @@ namespace SMC
                         XMLLST_xmlLst1 = XMLLST_xmlLst2[0].ChildNodes;
                         for (INT_Boul = 0; INT_Boul <= XMLLST_xmlLst1.Count - 1; INT_Boul++)
                         {
-                            if (XMLLST_xmlLst1[(int)(INT_Boul)].Name == "synopsis")
+                            if (XMLLST_xmlLst1[INT_Boul].Name == "synopsis")
                             {
-                                STR_Synopsis = XMLLST_xmlLst1[(int)(INT_Boul)].InnerText;
+                                STR_Synopsis = XMLLST_xmlLst1[INT_Boul].InnerText;
                             }
                         }
                     }
                     // The old poster is removed first, so the File.Exists check below only sees a
                     // fresh download. With no poster URL, no poster remains.
-                    if (File.Exists((string)STR_PARAM1 + ".j.smc"))
+                    if (File.Exists(STR_PARAM1 + ".j.smc"))
                     {
-                        File.Delete((string)STR_PARAM1 + ".j.smc");
+                        File.Delete(STR_PARAM1 + ".j.smc");
                     }
-                    if (!string.IsNullOrEmpty(TAB_STRUC_Allocine[(int)(MENU_Menu.SelectedLabel)].Image))
+                    if (!string.IsNullOrEmpty(TAB_STRUC_Allocine[MENU_Menu.SelectedLabel].Image))
                     {
-                        HTTP_Telecharger(TAB_STRUC_Allocine[(int)(MENU_Menu.SelectedLabel)].Image, STR_PARAM1 + ".j.smc");
+                        HTTP_Telecharger(TAB_STRUC_Allocine[MENU_Menu.SelectedLabel].Image, STR_PARAM1 + ".j.smc");
                     }
-                    if (File.Exists((string)STR_PARAM1 + ".j.smc"))
+                    if (File.Exists(STR_PARAM1 + ".j.smc"))
                     {
-                        Reduire_Image((string)STR_PARAM1 + ".j.smc");
+                        Reduire_Image(STR_PARAM1 + ".j.smc");
                     }
                     // The texture cache is cleared so the GUI reloads the poster that was replaced
                     // under the same name.
                     MediaPortal.GUI.Library.GUITextureManager.Clear();
                     // A null result starts from a default record. Only Synopsis is replaced, and
                     // the other fields keep the values read.
-                    object OBJ_Smc = _Parent.SMC_Gestion_XML.LireElements((string)(STR_PARAM1 + ".smc"));
+                    object OBJ_Smc = _Parent.SMC_Gestion_XML.LireElements(STR_PARAM1 + ".smc");
                     if (OBJ_Smc == null)
                     {
                         SMC_SMC = default(Gestion_XML.STRUC_XML_smc);
@@ -376,7 +376,7 @@ namespace SMC
                     }
 
 					SMC_SMC.Synopsis = STR_Synopsis;
-                    _Parent.SMC_Gestion_XML.EcrireElements((string)(STR_PARAM1 + ".smc"), SMC_SMC);
+                    _Parent.SMC_Gestion_XML.EcrireElements(STR_PARAM1 + ".smc", SMC_SMC);
                     // Updates the entry at the explorer's current absolute position, so that
                     // position must still be the file searched.
                     _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Synopsis = SMC_SMC.Synopsis;
@@ -420,30 +420,30 @@ namespace SMC
                 STR_Nom = STR_Nom.Substring(0, STR_Nom.LastIndexOf(".", StringComparison.Ordinal));
             }
             STR_Nom = STR_Nom.Replace("&", " et ");
-            XMLDOC_doc.LoadXml((string)HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
+            XMLDOC_doc.LoadXml(HTTP_Requete("http://api.allocine.fr/xml/search?q=" + Uri.EscapeDataString(STR_Nom) + "&partner=YOUR_PARTNER_ID").ToString());
             XMLLST_xmlLst = XMLDOC_doc.GetElementsByTagName("tvseries");
             if (XMLLST_xmlLst.Count > 0)
             {
                 for (INT_Boul = 0; INT_Boul <= XMLLST_xmlLst.Count - 1; INT_Boul++)
                 {
-                    XMLLST_xmlLst1 = XMLLST_xmlLst[(int)(INT_Boul)].ChildNodes;
+                    XMLLST_xmlLst1 = XMLLST_xmlLst[INT_Boul].ChildNodes;
                     Array.Resize(ref TAB_STRUC_Allocine, TAB_STRUC_Allocine.Length + 1);
-                    TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Id = XMLLST_xmlLst[(int)(INT_Boul)].Attributes["code"].Value;
+                    TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Id = XMLLST_xmlLst[INT_Boul].Attributes["code"].Value;
                     for (INT_i = 0; INT_i <= XMLLST_xmlLst1.Count - 1; INT_i++)
                     {
-                        switch (XMLLST_xmlLst1[(int)(INT_i)].Name)
+                        switch (XMLLST_xmlLst1[INT_i].Name)
                         {
                             case "originalTitle":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "title":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Titre = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "yearStart":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Annee = XMLLST_xmlLst1[(int)(INT_i)].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Annee = XMLLST_xmlLst1[INT_i].InnerText;
 								break;
                             case "poster":
-                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Image = XMLLST_xmlLst1[(int)(INT_i)].Attributes["href"].InnerText;
+                                TAB_STRUC_Allocine[TAB_STRUC_Allocine.Length - 1].Image = XMLLST_xmlLst1[INT_i].Attributes["href"].InnerText;
 								break;
                         }
                     }
@@ -477,24 +477,24 @@ namespace SMC
                     {
                         STR_Titre = STR_Titre + " (" + TAB_STRUC_Allocine[INT_Boul].Annee + ")";
                     }
-                    MENU_Menu.Add((string)STR_Titre);
+                    MENU_Menu.Add(STR_Titre);
                 }
 
                 MENU_Menu.DoModal(MediaPortal.GUI.Library.GUIWindowManager.ActiveWindow);
 
                 if (MENU_Menu.SelectedLabel >= 0)
                 {
-                    if (File.Exists((string)STR_PARAM1 + ".j.smc"))
+                    if (File.Exists(STR_PARAM1 + ".j.smc"))
                     {
-                        File.Delete((string)STR_PARAM1 + ".j.smc");
+                        File.Delete(STR_PARAM1 + ".j.smc");
                     }
-                    if (!string.IsNullOrEmpty(TAB_STRUC_Allocine[(int)(MENU_Menu.SelectedLabel)].Image))
+                    if (!string.IsNullOrEmpty(TAB_STRUC_Allocine[MENU_Menu.SelectedLabel].Image))
                     {
-                        HTTP_Telecharger(TAB_STRUC_Allocine[(int)(MENU_Menu.SelectedLabel)].Image, STR_PARAM1 + ".j.smc");
+                        HTTP_Telecharger(TAB_STRUC_Allocine[MENU_Menu.SelectedLabel].Image, STR_PARAM1 + ".j.smc");
                     }
-                    if (File.Exists((string)STR_PARAM1 + ".j.smc"))
+                    if (File.Exists(STR_PARAM1 + ".j.smc"))
                     {
-                        Reduire_Image((string)STR_PARAM1 + ".j.smc");
+                        Reduire_Image(STR_PARAM1 + ".j.smc");
                     }
                     MediaPortal.GUI.Library.GUITextureManager.Clear();
                     _Parent.SMC_Explorer.EXPLORER_Rafraichir();

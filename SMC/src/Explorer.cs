@@ -134,9 +134,9 @@ namespace SMC
                             {
                                 // Shifts the later entries down one place before the array is
                                 // shortened by one.
-                                System.Array.Copy((Array)STR_Jaquettes_permanentes, I + 1, (Array)STR_Jaquettes_permanentes, I, checked(STR_Jaquettes_permanentes.Length - I - 1));
+                                System.Array.Copy(STR_Jaquettes_permanentes, I + 1, STR_Jaquettes_permanentes, I, checked(STR_Jaquettes_permanentes.Length - I - 1));
                             }
-                            STR_Jaquettes_permanentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permanentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) - 1 + 1)]));
+                            STR_Jaquettes_permanentes = (string[])Utils.CopyArray(STR_Jaquettes_permanentes, new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) - 1 + 1)]);
                         }
                     }
                 }
@@ -161,7 +161,7 @@ namespace SMC
                     // cover on a DVD or file shows just for that element.
                     if (VideoElements[INT_Fichier_PositionAbsolue].Type <= 1 & VAR_PermanentTemp == false)
                     {
-                        STR_Jaquettes_permanentes = (string[])Utils.CopyArray((Array)STR_Jaquettes_permanentes, (Array)(new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) + 1 + 1)]));
+                        STR_Jaquettes_permanentes = (string[])Utils.CopyArray(STR_Jaquettes_permanentes, new string[checked(Information.UBound(STR_Jaquettes_permanentes, 1) + 1 + 1)]);
                         STR_Jaquettes_permanentes[Information.UBound(STR_Jaquettes_permanentes, 1)] = STR_Local_Position;
                     }
                     _Parent.SKINIMG_Jaquette.SetFileName(STR_Local_Position + ".j.smc");
@@ -392,7 +392,7 @@ namespace SMC
 
                 // Grows the array by one element for each source; Position and Duree use -1 for
                 // "unknown", as the XML reader does.
-                VideoElements = (STRUC_VideoElement[])Utils.CopyArray((Array)VideoElements, (Array)(new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]));
+                VideoElements = (STRUC_VideoElement[])Utils.CopyArray(VideoElements, new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]);
                 VideoElements[Information.UBound(VideoElements, 1)].Nom = CLASS_Source_Item.Nom;
                 VideoElements[Information.UBound(VideoElements, 1)].Chemin = CLASS_Source_Item.Chemin;
                 VideoElements[Information.UBound(VideoElements, 1)].Vu = 0;
@@ -456,7 +456,7 @@ namespace SMC
                 foreach (DirectoryInfo item in Objet_Repertoire.GetDirectories())
                 {
                     var Objet_Repertoire_Item = item;
-                    VideoElements = (STRUC_VideoElement[])Utils.CopyArray((Array)VideoElements, (Array)(new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]));
+                    VideoElements = (STRUC_VideoElement[])Utils.CopyArray(VideoElements, new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]);
                     VideoElements[Information.UBound(VideoElements, 1)].Nom = Objet_Repertoire_Item.Name;
                     VideoElements[Information.UBound(VideoElements, 1)].Chemin = Objet_Repertoire_Item.FullName;
                     // A folder containing VIDEO_TS is a DVD; its state file is the folder path
@@ -490,7 +490,7 @@ namespace SMC
                     // case-insensitive, so ".av" does not pass for ".avi".
                     if (Operators.CompareString(Objet_Fichier_Item.Extension, "", false) != 0 && Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Iso_Extentions + "," + _Parent.SMC_Configuration.Video_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)
                     {
-                        VideoElements = (STRUC_VideoElement[])Utils.CopyArray((Array)VideoElements, (Array)(new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]));
+                        VideoElements = (STRUC_VideoElement[])Utils.CopyArray(VideoElements, new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]);
                         VideoElements[Information.UBound(VideoElements, 1)].Nom = Objet_Fichier_Item.Name;
                         VideoElements[Information.UBound(VideoElements, 1)].Chemin = Objet_Fichier_Item.FullName;
                         if (Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Iso_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)

@@ -72,7 +72,7 @@ namespace SMC
                     else
                     {
                         XML_smcVideos.Vu = 1;
-                        XML_smcVideos.Position = (int)timeMovieStopped;
+                        XML_smcVideos.Position = timeMovieStopped;
                         if(TYPE_SelectionType == 2 | TYPE_SelectionType == 3)
                         {
                             // The binary resume state is stored as Base64 text so it fits in the
@@ -84,7 +84,7 @@ namespace SMC
                             XML_smcVideos.DVDPosition = "";
                         }
                         // The length is rounded to whole seconds to match the integer Position.
-                        XML_smcVideos.Duree = (int)Math.Round(Math.Round(g_Player.Duration));
+                        XML_smcVideos.Duree = (int)Math.Round(g_Player.Duration);
                     }
                     //Mise a jour du replay interne
                     _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Vu = XML_smcVideos.Vu;
