@@ -35,8 +35,7 @@ namespace SMC
         /// </summary>
         private object HTTP_Requete(string STR_URI)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de HTTP_Requete()";
-			MediaPortal.GUI.Library.Log.Debug(Log);
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Allocine.vb >> Execution de HTTP_Requete()");
 			StreamReader sr;
             WebResponse wresp;
             WebRequest wreq;
@@ -63,8 +62,7 @@ namespace SMC
         /// </summary>
         private void HTTP_Telecharger(string STR_PARAM1, string STR_PARAM2)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de HTTP_Telecharger()";
-			MediaPortal.GUI.Library.Log.Debug(Log);
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Allocine.vb >> Execution de HTTP_Telecharger()");
 			byte[] buffer;
             int INT_Pos;
             int INT_Stream;
@@ -150,8 +148,7 @@ namespace SMC
         /// </summary>
         private void Reduire_Image(string STR_PARAM1)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de Reduire_Image()";
-			MediaPortal.GUI.Library.Log.Debug(Log);
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Allocine.vb >> Execution de Reduire_Image()");
 			Bitmap OriginalImage;
             Bitmap ResizedImage;
             bool BOOL_Resize = false;
@@ -226,8 +223,7 @@ namespace SMC
         /// </summary>
         public void Recherche_Film(string STR_PARAM1)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de Recherche_Film()";
-			MediaPortal.GUI.Library.Log.Debug(Log);
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Allocine.vb >> Execution de Recherche_Film()");
 			int INT_Boul;
             int INT_i;
             STRUC_Allocine[] TAB_STRUC_Allocine = new STRUC_Allocine[0];
@@ -399,8 +395,7 @@ namespace SMC
         /// </summary>
         public void Recherche_Serie(string STR_PARAM1)
         {
-            string Log = "[SMC] Allocine.vb >> Execution de Recherche_Serie()";
-			MediaPortal.GUI.Library.Log.Debug(Log);
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Allocine.vb >> Execution de Recherche_Serie()");
 			int INT_Boul;
             int INT_i;
             STRUC_Allocine[] TAB_STRUC_Allocine = new STRUC_Allocine[0];

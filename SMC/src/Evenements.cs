@@ -41,8 +41,7 @@ namespace SMC
 			// --------------------------------------
 			// --- Exécutée lors de la sélection d'un élément
 			// --------------------------------------
-			string DBG = "[SMC] Evenements.vb >> Execution de Peripherique_Selectionner()" + "";
-			Log.Debug(DBG, "");
+			Log.Debug("[SMC] Evenements.vb >> Execution de Peripherique_Selectionner()", "");
 			int INT_Choix = 0;
 			MediaPortal.Dialogs.GUIDialogMenu Choix_Menu;
 			
@@ -119,8 +118,7 @@ namespace SMC
 			// --- Exécutée lors de la touche Retour
 			// --------------------------------------
 
-			string DBG = "[SMC] Evenements.vb >> Execution de Peripherique_Retour()" + "";
-			Log.Debug(DBG, "");
+			Log.Debug("[SMC] Evenements.vb >> Execution de Peripherique_Retour()", "");
 			if (_Parent.SMC_Explorer.INT_Source_Selection != - 1) 
 			{
                 // Back at the selected source's root: return to the source list. Otherwise load
@@ -156,8 +154,7 @@ namespace SMC
 			// -----------------------------------
 			// --- Conversion des secondes en format HH:MM:SS
 			// -----------------------------------
-			string DBG = "[SMC] Evenements.vb >> Execution de CONV_HHMMSS()" + "";
-			Log.Debug(DBG, "");
+			Log.Debug("[SMC] Evenements.vb >> Execution de CONV_HHMMSS()", "");
 			int INT_H;
 			int INT_M;
 			int INT_S;

@@ -122,11 +122,10 @@ namespace SMC
 
                 if (Information.UBound(STR_Jaquettes_permanentes, 1) >= 0)
                 {
-                    var loopTo = Information.UBound(STR_Jaquettes_permanentes, 1);
                     // Drops the permanent covers whose folder is neither the current path nor holds
                     // it, so a cover only applies while browsing inside its folder. The loop runs
                     // from the end, so a drop moves no entry still to be tested.
-                    for (I = loopTo; I >= 0; I--)
+                    for (I = Information.UBound(STR_Jaquettes_permanentes, 1); I >= 0; I--)
                     {
                         if (Operators.CompareString(STR_Jaquettes_permanentes[I] + Path.DirectorySeparatorChar, Strings.Left(STR_Local_Position + Path.DirectorySeparatorChar, Strings.Len(STR_Jaquettes_permanentes[I]) + 1), false) != 0)
                         {
@@ -149,8 +148,7 @@ namespace SMC
                 if (File.Exists(STR_Local_Position + ".j.smc"))
                 {
                     var VAR_PermanentTemp = default(bool);
-                    var loopTo1 = Information.UBound(STR_Jaquettes_permanentes, 1);
-                    for (J = 0; J <= loopTo1; J++)
+                    for (J = 0; J <= Information.UBound(STR_Jaquettes_permanentes, 1); J++)
                     {
                         if (Operators.CompareString(STR_Jaquettes_permanentes[J], STR_Local_Position, false) == 0)
                         {
@@ -172,8 +170,7 @@ namespace SMC
                     STR_JaquetteAAfficher = "";
                     if (Information.UBound(STR_Jaquettes_permanentes, 1) >= 0)
                     {
-                        var loopTo2 = Information.UBound(STR_Jaquettes_permanentes, 1);
-                        for (I = 0; I <= loopTo2; I++)
+                        for (I = 0; I <= Information.UBound(STR_Jaquettes_permanentes, 1); I++)
                         {
                             // With several matching folders, the last match in the array wins,
                             // which is the most recently added and so the deepest folder.
@@ -386,9 +383,8 @@ namespace SMC
             // Source
             INT_Source_Selection = -1;
             VideoElements = new STRUC_VideoElement[0];
-            foreach (Configuration.STRUC_Videoparam item in _Parent.SMC_Configuration.Video)
+            foreach (Configuration.STRUC_Videoparam CLASS_Source_Item in _Parent.SMC_Configuration.Video)
             {
-                Configuration.STRUC_Videoparam CLASS_Source_Item = item;
 
                 // Grows the array by one element for each source; Position and Duree use -1 for
                 // "unknown", as the XML reader does.
@@ -453,9 +449,8 @@ namespace SMC
             }
             if (BOOL_CanRead == true)
             {
-                foreach (DirectoryInfo item in Objet_Repertoire.GetDirectories())
+                foreach (DirectoryInfo Objet_Repertoire_Item in Objet_Repertoire.GetDirectories())
                 {
-                    var Objet_Repertoire_Item = item;
                     VideoElements = (STRUC_VideoElement[])Utils.CopyArray(VideoElements, new STRUC_VideoElement[checked(Information.UBound(VideoElements, 1) + 1 + 1)]);
                     VideoElements[Information.UBound(VideoElements, 1)].Nom = Objet_Repertoire_Item.Name;
                     VideoElements[Information.UBound(VideoElements, 1)].Chemin = Objet_Repertoire_Item.FullName;
@@ -483,9 +478,8 @@ namespace SMC
                 }
 
 
-                foreach (FileInfo item2 in Objet_Repertoire.GetFiles())
+                foreach (FileInfo Objet_Fichier_Item in Objet_Repertoire.GetFiles())
                 {
-                    var Objet_Fichier_Item = item2;
                     // The extension must be a whole entry of the comma-separated extension lists,
                     // case-insensitive, so ".av" does not pass for ".avi".
                     if (Operators.CompareString(Objet_Fichier_Item.Extension, "", false) != 0 && Strings.InStr(Strings.LCase("," + _Parent.SMC_Configuration.Iso_Extentions + "," + _Parent.SMC_Configuration.Video_Extentions + ","), Strings.LCase("," + Objet_Fichier_Item.Extension + ","), CompareMethod.Binary) != 0)
@@ -514,11 +508,9 @@ namespace SMC
             }
             if (Information.UBound(VideoElements, 1) > -1)
             {
-                var loopTo = Information.UBound(VideoElements, 1);
-                for (I = 0; I <= loopTo; I++)
+                for (I = 0; I <= Information.UBound(VideoElements, 1); I++)
                 {
-                    var loopTo1 = Information.UBound(VideoElements, 1);
-                    for (J = 0; J <= loopTo1; J++)
+                    for (J = 0; J <= Information.UBound(VideoElements, 1); J++)
                     {
                         if (string.Compare(Strings.UCase(VideoElements[I].Nom), Strings.UCase(VideoElements[J].Nom)) < 0)
                         {
@@ -552,10 +544,9 @@ namespace SMC
                 }
 
                 // Position
-                var loopTo2 = Information.UBound(VideoElements, 1);
                 // After going up, the cursor is put back on the folder just left; a window of 15
                 // rows puts it on the last row when its index is above 14.
-                for (I = 0; I <= loopTo2; I++)
+                for (I = 0; I <= Information.UBound(VideoElements, 1); I++)
                 {
                     if (Operators.CompareString(VideoElements[I].Chemin, Local_STR_RepertoireCourantTemp, false) == 0)
                     {

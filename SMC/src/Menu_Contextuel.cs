@@ -15,8 +15,7 @@ namespace SMC
 
         public void Afficher()
         {
-            string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Afficher()";
-            MediaPortal.GUI.Library.Log.Debug(METHODE, "");
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Menu_Contextuel.vb >> Execution de Afficher()", "");
 
             // CONTEXT MENU VIDEO
             if (Operators.ConditionalCompareObjectGreater(_Parent.SMC_Explorer.Selection_Type(), 1, false))
@@ -172,8 +171,7 @@ namespace SMC
 
         public void Supprimer()
         {
-            string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Supprimer()";
-            MediaPortal.GUI.Library.Log.Debug(METHODE, "");
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Menu_Contextuel.vb >> Execution de Supprimer()", "");
 
             var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_YES_NO);
             GUI_dialog.Reset();
@@ -210,10 +208,9 @@ namespace SMC
                     // Each element after the deleted one moves down one slot, so the list keeps
                     // its order. For elements 0..4 with 2 deleted, slots 2 and 3 take the old 3
                     // and 4, and slot 4 is cut off next.
-                    int START_LOOP = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue;
 
                     int INT_i = checked(Information.UBound(_Parent.SMC_Explorer.VideoElements, 1) - 1);
-                    for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
+                    for (int BCL_i = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                     {
                         ref Explorer.STRUC_VideoElement STR_Video = ref _Parent.SMC_Explorer.VideoElements[BCL_i];
                         STR_Video = _Parent.SMC_Explorer.VideoElements[checked(BCL_i + 1)];
@@ -245,8 +242,7 @@ namespace SMC
 
         public void Supprimer_Repertoire()
         {
-            string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Supprimer_Repertoire()";
-            MediaPortal.GUI.Library.Log.Debug(METHODE, "");
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Menu_Contextuel.vb >> Execution de Supprimer_Repertoire()", "");
 
             var GUI_dialog = (MediaPortal.Dialogs.GUIDialogYesNo)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_YES_NO);
             GUI_dialog.Reset();
@@ -277,10 +273,9 @@ namespace SMC
                     // slot and the last duplicate is cut off.
                     if (Information.UBound(_Parent.SMC_Explorer.VideoElements, 1) > 0)
                     {
-                        int START_LOOP = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue;
 
                         int INT_i = checked(Information.UBound(_Parent.SMC_Explorer.VideoElements, 1) - 1);
-                        for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
+                        for (int BCL_i = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                         {
                             ref Explorer.STRUC_VideoElement STR_Video = ref _Parent.SMC_Explorer.VideoElements[BCL_i];
                             STR_Video = _Parent.SMC_Explorer.VideoElements[checked(BCL_i + 1)];
@@ -305,8 +300,7 @@ namespace SMC
 
         public void Renommer()
         {
-            string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Renommer()";
-            MediaPortal.GUI.Library.Log.Debug(METHODE, "");
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Menu_Contextuel.vb >> Execution de Renommer()", "");
 
             var GUI_input = (MediaPortal.Dialogs.VirtualKeyboard)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_VIRTUAL_KEYBOARD);
             GUI_input.Reset();
@@ -348,9 +342,8 @@ namespace SMC
 
                 // Any saved cover entry that held the old path is updated, so it still matches the
                 // item after the rename.
-                int START_LOOP = 0;
                 int INT_i = Information.UBound(_Parent.SMC_Explorer.STR_Jaquettes_permanentes, 1);
-                for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
+                for (int BCL_i = 0; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                 {
                     if (StringType.StrCmp(_Parent.SMC_Explorer.STR_Jaquettes_permanentes[BCL_i], _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Chemin, false) == 0)
                     {
@@ -372,8 +365,7 @@ namespace SMC
         /// </summary>
         public void Deplacer()
         {
-            string METHODE = "[SMC] Menu_Contextuel.vb >> Execution de Deplacer()";
-            MediaPortal.GUI.Library.Log.Debug(METHODE, "");
+            MediaPortal.GUI.Library.Log.Debug("[SMC] Menu_Contextuel.vb >> Execution de Deplacer()", "");
 
             var GUI_menu = (MediaPortal.Dialogs.GUIDialogMenu)MediaPortal.GUI.Library.GUIWindowManager.GetWindow((int)MediaPortal.GUI.Library.GUIWindow.Window.WINDOW_DIALOG_MENU);
             GUI_menu.Reset();
@@ -390,8 +382,7 @@ namespace SMC
             if (StringType.StrCmp(_Parent.SMC_Configuration.Video[_Parent.SMC_Explorer.INT_Source_Selection].Chemin, _Parent.SMC_Explorer.STR_Repertoire_Courant, false) == 0)
             {
                 int INT_i = Information.UBound(_Parent.SMC_Configuration.Video, 1);
-                int START_LOOP = 0;
-                for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
+                for (int BCL_i = 0; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                 {
                     if (StringType.StrCmp(_Parent.SMC_Configuration.Video[BCL_i].Chemin, _Parent.SMC_Explorer.STR_Repertoire_Courant, false) != 0)
                     {
@@ -479,9 +470,8 @@ namespace SMC
                 if (Information.UBound(_Parent.SMC_Explorer.VideoElements, 1) > 0)
                 {
 
-                    int START_LOOP = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue;
                     int INT_i = checked(Information.UBound(_Parent.SMC_Explorer.VideoElements, 1) - 1);
-                    for (int BCL_i = START_LOOP; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
+                    for (int BCL_i = _Parent.SMC_Explorer.INT_Fichier_PositionAbsolue; BCL_i <= INT_i; BCL_i = checked(BCL_i + 1))
                     {
                         ref Explorer.STRUC_VideoElement STR_Video = ref _Parent.SMC_Explorer.VideoElements[BCL_i];
                         STR_Video = _Parent.SMC_Explorer.VideoElements[checked(BCL_i + 1)];
