@@ -231,7 +231,7 @@ namespace SMC
             string STR_Nom;
             string STR_Synopsis;
             string STR_Titre;
-            Gestion_XML.STRUC_XML_smc SMC_SMC;
+            Gestion_XML.STRUC_XML_smc STRUC_Smc;
             XmlNodeList XMLLST_xmlLst;
             XmlNodeList XMLLST_xmlLst1;
             XmlDocument XMLDOC_doc = new XmlDocument();
@@ -364,18 +364,18 @@ namespace SMC
                     object OBJ_Smc = _Parent.SMC_Gestion_XML.LireElements(STR_PARAM1 + ".smc");
                     if (OBJ_Smc == null)
                     {
-                        SMC_SMC = default(Gestion_XML.STRUC_XML_smc);
+                        STRUC_Smc = default(Gestion_XML.STRUC_XML_smc);
                     }
                     else
                     {
-                        SMC_SMC = (Gestion_XML.STRUC_XML_smc)OBJ_Smc;
+                        STRUC_Smc = (Gestion_XML.STRUC_XML_smc)OBJ_Smc;
                     }
 
-					SMC_SMC.Synopsis = STR_Synopsis;
-                    _Parent.SMC_Gestion_XML.EcrireElements(STR_PARAM1 + ".smc", SMC_SMC);
+					STRUC_Smc.Synopsis = STR_Synopsis;
+                    _Parent.SMC_Gestion_XML.EcrireElements(STR_PARAM1 + ".smc", STRUC_Smc);
                     // Updates the entry at the explorer's current absolute position, so that
                     // position must still be the file searched.
-                    _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Synopsis = SMC_SMC.Synopsis;
+                    _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Synopsis = STRUC_Smc.Synopsis;
                     _Parent.SMC_Explorer.EXPLORER_Rafraichir();
                 }
             }
