@@ -372,9 +372,9 @@ namespace SMC
             GUI_menu.ShowQuickNumbers = false;
             GUI_menu.SetHeading("DEPLACER: " + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
 
-            // ARRAY and the menu labels are always added together, so the index of the chosen
-            // label is also its target path in ARRAY.
-            string[] ARRAY = new string[] {
+            // TAB_Destinations and the menu labels are always added together, so the index of the
+            // chosen label is also its target path in TAB_Destinations.
+            string[] TAB_Destinations = new string[] {
         };
 
             // At the root of a configured source, the other configured sources are offered as
@@ -386,8 +386,8 @@ namespace SMC
                 {
                     if (StringType.StrCmp(_Parent.SMC_Configuration.Video[BCL_i].Chemin, _Parent.SMC_Explorer.STR_Repertoire_Courant, false) != 0)
                     {
-                        ARRAY = (string[])Utils.CopyArray(ARRAY, new string[checked(Information.UBound(ARRAY, 1) + 1 + 1)]);
-                        ARRAY[Information.UBound(ARRAY, 1)] = _Parent.SMC_Configuration.Video[BCL_i].Chemin;
+                        TAB_Destinations = (string[])Utils.CopyArray(TAB_Destinations, new string[checked(Information.UBound(TAB_Destinations, 1) + 1 + 1)]);
+                        TAB_Destinations[Information.UBound(TAB_Destinations, 1)] = _Parent.SMC_Configuration.Video[BCL_i].Chemin;
                         GUI_menu.Add(@"..\" + _Parent.SMC_Configuration.Video[BCL_i].Nom);
                     }
                 }
@@ -409,35 +409,35 @@ namespace SMC
                     STR_Repertoire = STR_Repertoire + @"\";
                 }
 
-                ARRAY = (string[])Utils.CopyArray(ARRAY, new string[checked(Information.UBound(ARRAY, 1) + 1 + 1)]);
-                ARRAY[Information.UBound(ARRAY, 1)] = STR_Repertoire;
+                TAB_Destinations = (string[])Utils.CopyArray(TAB_Destinations, new string[checked(Information.UBound(TAB_Destinations, 1) + 1 + 1)]);
+                TAB_Destinations[Information.UBound(TAB_Destinations, 1)] = STR_Repertoire;
                 GUI_menu.Add(@"..\");
 
-                DirectoryInfo DIR = new DirectoryInfo(STR_Repertoire);
-                foreach (DirectoryInfo DIR1 in DIR.GetDirectories())
+                DirectoryInfo Objet_Repertoire_Parent = new DirectoryInfo(STR_Repertoire);
+                foreach (DirectoryInfo Objet_Repertoire_Voisin in Objet_Repertoire_Parent.GetDirectories())
                 {
 
                     // Folders that hold a VIDEO_TS folder are skipped, as are the current folder
                     // itself, since moving into it would do nothing.
-                    if ((Directory.Exists(DIR1.FullName + @"\VIDEO_TS") == false) & (StringType.StrCmp(DIR1.FullName, _Parent.SMC_Explorer.STR_Repertoire_Courant, false) != 0))
+                    if ((Directory.Exists(Objet_Repertoire_Voisin.FullName + @"\VIDEO_TS") == false) & (StringType.StrCmp(Objet_Repertoire_Voisin.FullName, _Parent.SMC_Explorer.STR_Repertoire_Courant, false) != 0))
                     {
-                        ARRAY = (string[])Utils.CopyArray(ARRAY, new string[checked(Information.UBound(ARRAY, 1) + 1 + 1)]);
-                        ARRAY[Information.UBound(ARRAY, 1)] = DIR1.FullName;
-                        GUI_menu.Add(@"..\" + DIR1.Name);
+                        TAB_Destinations = (string[])Utils.CopyArray(TAB_Destinations, new string[checked(Information.UBound(TAB_Destinations, 1) + 1 + 1)]);
+                        TAB_Destinations[Information.UBound(TAB_Destinations, 1)] = Objet_Repertoire_Voisin.FullName;
+                        GUI_menu.Add(@"..\" + Objet_Repertoire_Voisin.Name);
                     }
                 }
             }
 
-            DirectoryInfo DIR2 = new DirectoryInfo(_Parent.SMC_Explorer.STR_Repertoire_Courant);
-            foreach (DirectoryInfo DIR3 in DIR2.GetDirectories())
+            DirectoryInfo Objet_Repertoire_Courant = new DirectoryInfo(_Parent.SMC_Explorer.STR_Repertoire_Courant);
+            foreach (DirectoryInfo Objet_Sous_Repertoire in Objet_Repertoire_Courant.GetDirectories())
             {
                 // Subfolders of the current folder are offered too, again without VIDEO_TS
                 // folders.
-                if (!Directory.Exists(DIR3.FullName + @"\VIDEO_TS"))
+                if (!Directory.Exists(Objet_Sous_Repertoire.FullName + @"\VIDEO_TS"))
                 {
-                    ARRAY = (string[])Utils.CopyArray(ARRAY, new string[checked(Information.UBound(ARRAY, 1) + 1 + 1)]);
-                    ARRAY[Information.UBound(ARRAY, 1)] = DIR3.FullName;
-                    GUI_menu.Add(DIR3.Name);
+                    TAB_Destinations = (string[])Utils.CopyArray(TAB_Destinations, new string[checked(Information.UBound(TAB_Destinations, 1) + 1 + 1)]);
+                    TAB_Destinations[Information.UBound(TAB_Destinations, 1)] = Objet_Sous_Repertoire.FullName;
+                    GUI_menu.Add(Objet_Sous_Repertoire.Name);
                 }
             }
             GUI_menu.DoModal(MediaPortal.GUI.Library.GUIWindowManager.ActiveWindow);
@@ -449,20 +449,20 @@ namespace SMC
                 {
                     // The item keeps its name and is placed under the chosen folder. For target
                     // D:\Films and name X.avi the new path is D:\Films\X.avi.
-                    Directory.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), ARRAY[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
+                    Directory.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), TAB_Destinations[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
                 }
                 else
                 {
-                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), ARRAY[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
+                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin()), TAB_Destinations[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom);
                 }
 
                 if (File.Exists(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".smc")))
                 {
-                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".smc"), ARRAY[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom + ".smc");
+                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".smc"), TAB_Destinations[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom + ".smc");
                 }
                 if (File.Exists(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".j.smc")))
                 {
-                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".j.smc"), ARRAY[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom + ".j.smc");
+                    File.Move(Conversions.ToString(_Parent.SMC_Explorer.Selection_Chemin() + ".j.smc"), TAB_Destinations[GUI_menu.SelectedLabel] + @"\" + _Parent.SMC_Explorer.VideoElements[_Parent.SMC_Explorer.INT_Fichier_PositionAbsolue].Nom + ".j.smc");
                 }
 
                 // The moved item no longer belongs to the current folder, so it is taken out of
